@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AdsHightController : MonoBehaviour
+{
+    private void OnEnable()
+    {
+    }
+}

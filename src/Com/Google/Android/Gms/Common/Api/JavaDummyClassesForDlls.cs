@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public interface Result
+    {
+        Status getStatus();
+    }
+
+    /// <summary>
+    /// R is bound to Result, so every callback argument offers getStatus().
+    /// </summary>
+    public interface ResultCallback<R> where R : Result
+    {
+        void onResult(R arg_Result_1);
+    }
+}

@@ -1,0 +1,74 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LineYItem : Item
+{
+    public override void Brust(System.Action Complete)
+	{
+        base.Brust(Complete);
+
+        StartCoroutine(CoroutineBrust(Complete));
+	}
+
+    public IEnumerator CoroutineBrust(System.Action Complete)
+    {
+        m_AbilityMgr.Ability_LineY(m_Board);
+        Complete();
+
+        yield return null;
+    }
+
+    public override void CombineBrust(ItemType combinetype, System.Action Complete)
+    {
+        base.CombineBrust(combinetype, Complete);
+
+        StartCoroutine(CoroutineCombineBrust(combinetype, Complete));
+    }
+
+    public IEnumerator CoroutineCombineBrust(ItemType combinetype, System.Action Complete)
+    {
+        switch (combinetype)
+        {
+            case ItemType.Line_X:
+            case ItemType.Line_Y:
+                {
+                    m_AbilityMgr.Ability_LineLine(m_Color);
+                    yield return new WaitForSeconds(0.0f);
+                }
+                break;
+        }
+
+        Complete();
+
+        yield return null;
+    }
+
+    public override bool CheckCombine(ItemType combinetype)
+    {
+        base.CheckCombine(combinetype);
+
+        bool _result = true;
+
+        switch (combinetype)
+        {
+            case ItemType.Line_X:
+            case ItemType.Line_Y: _result = true;  break;
+
+            default: _result = false; break;
+        }
+
+        return _result;
+    }
+
+    public override void MissionApply()
+    {
+        MissionManager.Instance.MissionApply(gameObject, MissionManager.MissionType.OrderS, MissionManager.MissionKind.Line);
+
+        switch (m_Conbinetype)
+        {
+            case ItemType.Line_Y:
+            case ItemType.Line_X: MissionManager.Instance.MissionApply(gameObject, MissionManager.MissionType.OrderS, MissionManager.MissionKind.Line_Line); break;
+        }
+    }
+}
