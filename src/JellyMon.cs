@@ -140,7 +140,7 @@ public class JellyMon : Item
         if (m_MatchMgr.m_MatchState != MatchState.Playing)
             return;
 
-        if (m_MatchMgr.m_StepType != MatchManager.StepType.None)
+        if (m_MatchMgr.m_StepType != StepType.Wait)
             return;
 
         base.OnMouseUp();
@@ -157,13 +157,13 @@ public class JellyMon : Item
         if (m_BrustJellyMon == null)
         {
             m_UIMgr.JellyMon_Select(true);
-            m_MatchMgr.SetTouchState(MatchManager.TouchState.JellyMonDrop);
+            m_MatchMgr.SetTouchState(TouchState.JellyMonDrop);
             m_BrustJellyMon = this;
         }
         else
         {
             m_UIMgr.JellyMon_Select(false);
-            m_MatchMgr.SetTouchState(MatchManager.TouchState.Switching);
+            m_MatchMgr.SetTouchState(TouchState.Switching);
             m_BrustJellyMon = null;
         }
     }
@@ -199,7 +199,7 @@ public class JellyMon : Item
         _Sequence.OnComplete(() =>
         {
             JellyMon_Fly = false;
-            MatchManager.Instance.SetTouchState(MatchManager.TouchState.Switching);
+            MatchManager.Instance.SetTouchState(TouchState.Switching);
 
             if (m_BrustJellyMon.m_Board.m_IsJamBoard)
                 bd.JamPanelCreate();

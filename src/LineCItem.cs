@@ -71,13 +71,13 @@ public class LineCItem : Item
 
     public override void MissionApply()
     {
-        MissionManager.Instance.MissionApply(gameObject, MissionManager.MissionType.OrderS, MissionManager.MissionKind.Cross);
+        MissionManager.Instance.MissionApply(gameObject, MissionType.OrderS, MissionKind.Cross);
 
         switch (m_Conbinetype)
         {
             case ItemType.Line_Y:
-            case ItemType.Line_X: MissionManager.Instance.MissionApply(gameObject, MissionManager.MissionType.OrderS, MissionManager.MissionKind.Cross_Line); break; 
-            case ItemType.Line_C: MissionManager.Instance.MissionApply(gameObject, MissionManager.MissionType.OrderS, MissionManager.MissionKind.Cross_Cross); break;
+            case ItemType.Line_X: MissionManager.Instance.MissionApply(gameObject, MissionType.OrderS, MissionKind.Cross_Line); break; 
+            case ItemType.Line_C: MissionManager.Instance.MissionApply(gameObject, MissionType.OrderS, MissionKind.Cross_Cross); break;
         }
     }
 }

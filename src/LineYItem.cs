@@ -63,12 +63,12 @@ public class LineYItem : Item
 
     public override void MissionApply()
     {
-        MissionManager.Instance.MissionApply(gameObject, MissionManager.MissionType.OrderS, MissionManager.MissionKind.Line);
+        MissionManager.Instance.MissionApply(gameObject, MissionType.OrderS, MissionKind.Line);
 
         switch (m_Conbinetype)
         {
             case ItemType.Line_Y:
-            case ItemType.Line_X: MissionManager.Instance.MissionApply(gameObject, MissionManager.MissionType.OrderS, MissionManager.MissionKind.Line_Line); break;
+            case ItemType.Line_X: MissionManager.Instance.MissionApply(gameObject, MissionType.OrderS, MissionKind.Line_Line); break;
         }
     }
 }

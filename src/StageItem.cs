@@ -125,7 +125,7 @@ public class StageItem : MonoBehaviour {
         ogoldbox.gameObject.SetActive(false);
     }
 
-    public void BGSetting(string iconName, bool graychk)
+    public void BGSetting(string iconName, bool graychk = false)
     {
         BG.spriteName = iconName;
         if (graychk == true)

@@ -1,0 +1,5 @@
+public class Ack_Coupon
+{
+    public int detail;
+    public string item;
+}

@@ -1,0 +1,4 @@
+public class Ack_DataBackup
+{
+    public bool success;
+}

@@ -1,0 +1,5 @@
+public class Ack_DataRestore
+{
+    public bool success;
+    public string detail;
+}

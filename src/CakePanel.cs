@@ -1,0 +1,4 @@
+public class CakePanel : Panel
+{
+    public static bool IsCakeAbility = false;
+}

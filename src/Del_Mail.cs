@@ -1,0 +1,4 @@
+public class Del_Mail
+{
+    public string mailId;
+}

@@ -1,0 +1,10 @@
+public class GhostItem : Item
+{
+    public void SetBrustSprite()
+    {
+    }
+
+    public void Animation_play()
+    {
+    }
+}

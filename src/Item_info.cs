@@ -1,0 +1,6 @@
+public class Item_info
+{
+    public int type;
+    public int grade;
+    public int value;
+}

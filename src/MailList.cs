@@ -1,0 +1,6 @@
+public class MailList
+{
+    public string userId;
+    public int listCount;
+    public int page;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class MissionInfo
+{
+    public MissionKind kind;
+    public int count;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class Mytruck
+{
+    public int truckgrade;
+    public int truckindex;
+}

@@ -1,0 +1,4 @@
+public class OptionPop : Parent_Pop
+{
+    public UILabel lb_InputField;
+}

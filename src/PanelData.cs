@@ -1,0 +1,8 @@
+[System.Serializable]
+public class PanelData
+{
+    public PanelType paneltype;
+    public int defence;
+    public int value;
+    public string addData;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class PanelInfo
+{
+    public bool TogetherMission;
+    public bool ItemExist;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RainbowItem : Item
+{
+    public GameObject Aura_Light;
+}

@@ -1,0 +1,5 @@
+public class Req_Coupon
+{
+    public string coupon;
+    public string userId;
+}

@@ -1,0 +1,5 @@
+public class Req_DataBackup
+{
+    public string uid;
+    public string data;
+}

@@ -1,0 +1,4 @@
+public class Req_DataRestore
+{
+    public string uid;
+}

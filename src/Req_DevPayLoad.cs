@@ -1,0 +1,6 @@
+public class Req_DevPayLoad
+{
+    public string userId;
+    public int itemId;
+    public int price;
+}

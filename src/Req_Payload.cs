@@ -1,0 +1,4 @@
+public class Req_Payload
+{
+    public string json;
+}

@@ -1,0 +1,4 @@
+public class Req_Receipte
+{
+    public string Payload;
+}

@@ -1,0 +1,6 @@
+public class Req_verifyiOSData
+{
+    public string userId;
+    public int price;
+    public string receipt;
+}

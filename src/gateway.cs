@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class gateway : MonoBehaviour
+{
+    public void gatewaybgsetting(int index) { }
+}
