@@ -48,7 +48,6 @@ public static class CompManager
         comp = Make(temp, type.ToString());
         comp.m_CompType = CompType.Panel;
         comp.m_PanelType = type;
-        comp.m_PanelSort = temp != null ? temp.m_PanelSort : PanelSort.B_Default;
         comp.Defence = def ?? (temp != null ? temp.Defence : 0);
         comp.Value = val;
         return comp;

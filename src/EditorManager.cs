@@ -384,6 +384,9 @@ public class EditorManager : MonoBehaviour
         // Comps are destroyed before the scene switch.
         Destory_Scene();
 
+        PlayerPrefs.SetInt(SaveStageKey, m_Stage);
+        PlayerPrefs.SetInt(DataSetKey, m_Set);
+        PlayerPrefs.SetInt(EditorToPlayKey, 1);
         SceneManager.LoadScene("Threematch");
     }
 
