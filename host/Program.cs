@@ -34,9 +34,9 @@ public static class Program
         {
             case "wait": EngineLoop.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
             case "key": EngineLoop.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]), w[2] == "down"); EngineLoop.Step(); break;
-            case "axis": EngineLoop.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); EngineLoop.Step(); break;
+            case "axis": EngineLoop.SetAxis(string.Join(" ", w.Skip(1).Take(w.Length - 2)), float.Parse(w[w.Length - 1], CultureInfo.InvariantCulture)); EngineLoop.Step(); break;
             case "tree": Tree(w.Length > 1 ? new[] { Find(w[1]) } : EngineLoop.Roots.ToArray(), 0); break;
-            case "call": Call(Find(w[1]), w[2], w.Skip(3).ToArray()); EngineLoop.Step(); break;
+            case "call": { object r = Call(Find(w[1]), w[2], w.Skip(3).ToArray()); if (r != null && !(r is Coroutine)) Console.WriteLine(Format(r)); EngineLoop.Step(); break; }
             case "show": Console.WriteLine(w.Length > 2 ? Format(Member(Find(w[1]), w[2])) : Describe(Find(w[1]))); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;
         }

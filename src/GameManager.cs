@@ -204,7 +204,7 @@ public class GameManager : MonoBehaviour
     {
         try
         {
-            const string ntpServer = "time3.google.com";
+            string ntpServer = Environment.GetEnvironmentVariable("NTP_SERVER") ?? "time3.google.com";
 
             // NTP message size - 16 bytes of the digest (RFC 2030)
             var ntpData = new byte[48];
@@ -286,6 +286,8 @@ public class GameManager : MonoBehaviour
                 SecurityPlayerPrefs.SetInt("HotTimeHour1", 0);
                 SecurityPlayerPrefs.SetInt("HotTimeHour2", 0);
                 SecurityPlayerPrefs.SetInt("HotTimeHour3", 0);
+                m_GameData.HotTimeDay = Day;
+                m_GameData.HotTimeHour1 = m_GameData.HotTimeHour2 = m_GameData.HotTimeHour3 = false;
             }
 
             if (2 <= hour && hour < 5)

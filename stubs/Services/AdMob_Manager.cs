@@ -8,6 +8,8 @@ public class AdMob_Manager
     public bool BannerShown;
     public bool BannerDestroyed;
 
+    public void Reset() { BannerShown = BannerDestroyed = false; }
+
     public void Init_Banner()
     {
         BannerShown = !BannerDestroyed;
