@@ -4,6 +4,9 @@ public class Loading : MonoBehaviour
 {
     public static Loading Instance;
 
+    public GameObject m_Circle;
+    public GameObject m_Icon;
+
     void Awake()
     {
         Instance = this;
@@ -11,6 +14,6 @@ public class Loading : MonoBehaviour
 
     public void SetShow(bool show, LoadingType type)
     {
-        gameObject.SetActive(show);
+        (type == LoadingType.Circle ? m_Circle : m_Icon).SetActive(show);
     }
 }

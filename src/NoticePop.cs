@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class NoticePop : Parent_Pop
 {
-    public string m_Notice;
+    public UILabel lb_Notice;
 
     public void notice_setting(string text, System.Action onClose)
     {
-        m_Notice = text;
+        lb_Notice.text = text;
         Debug.Log("Notice: " + text);
     }
 }
