@@ -200,6 +200,7 @@ public class CsvParser : IEnumerable<string>
     public IEnumerator<string> GetEnumerator()
     {
         bool even = false;
+        bool closed = false;
         StringBuilder builder = new StringBuilder();
 
         // For each token returned from the stream
@@ -215,22 +216,16 @@ public class CsvParser : IEnumerable<string>
             // Encountered a double quote character
             if ((even == true) && (token.Type == TokenType.Quote))
             {
-                // Check last character
-                if (builder.Length > 0)
+                // Reopened right after a closing quote: a doubled quote, add one
+                if (closed)
                 {
-                    char last = builder[builder.Length - 1];
-
-                    // Double quote means add, continue
-                    if (last == '\x22')
-                    {
-                        builder.Append(token.Value);
-                        continue;
-                    }
+                    builder.Append(token.Value);
                 }
             }
+            closed = (even == false) && (token.Type == TokenType.Quote);
 
-            // Return value token / entire quoted string
-            if ((!(even == true) && (token.Type == TokenType.Quote)) || (token.Type == TokenType.Value))
+            // Return value token / comma inside quotes
+            if (((even == true) && (token.Type == TokenType.Comma)) || (token.Type == TokenType.Value))
             {
                 builder.Append(token.Value);
                 continue;
