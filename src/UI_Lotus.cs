@@ -37,7 +37,7 @@ public class UI_Lotus : MonoBehaviour
             var moveRange = Random.Range(minMoveRange, maxMoveRange);
             float randomSignal = Mathf.Sign(Random.Range(-1,1));
 
-            var defaultPosX = transform.localPosition.x;
+            var defaultPosX = defaultLocalPosition.x;
 
             var seq = DOTween.Sequence().Append(transform.DOLocalMoveX(defaultPosX + moveRange * randomSignal, runtime, true).SetEase(Ease.InSine)).
                                          Append(transform.DOLocalMoveX(defaultPosX + moveRange * -randomSignal, runtime, true).SetEase(Ease.InSine));
