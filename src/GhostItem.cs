@@ -1,4 +1,4 @@
-public class GhostItem : Item
+public class GhostItem : NormalItem
 {
     public void SetBrustSprite()
     {

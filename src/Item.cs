@@ -3,9 +3,12 @@ using UnityEngine;
 
 public class Item : MonoBehaviour
 {
+    // The two items of the last swap (the abilities of a combination read them).
     public static Item Swap_A;
     public static Item Swap_B;
+    // The current touch has turned into a swap, so it is no tap.
     public static bool SwitchingTouch;
+    static Item m_Touch;
 
     public SpriteRenderer m_SpriteRender;
     // One sprite per colour, RED first.
@@ -56,6 +59,7 @@ public class Item : MonoBehaviour
         return colors[Random.Range(0, colors.Count)];
     }
 
+    // The kind's own burst; it calls Complete when the item may go.
     public virtual void Brust(System.Action Complete)
     {
     }
@@ -65,6 +69,7 @@ public class Item : MonoBehaviour
         m_Conbinetype = combinetype;
     }
 
+    // True when swapping this item with one of combinetype runs a combination.
     public virtual bool CheckCombine(ItemType combinetype)
     {
         return false;
@@ -74,8 +79,31 @@ public class Item : MonoBehaviour
     {
     }
 
+    public void OnMouseDown()
+    {
+        SwitchingTouch = false;
+        m_Touch = m_MatchMgr.IsTouchable() ? this : null;
+    }
+
+    // Dragging from the pressed item onto a neighbour swaps the two.
+    public void OnMouseEnter()
+    {
+        if (m_Touch == null || m_Touch == this || SwitchingTouch || !m_MatchMgr.IsTouchable())
+            return;
+        if (System.Math.Abs(m_Touch.m_Board.X - m_Board.X) + System.Math.Abs(m_Touch.m_Board.Y - m_Board.Y) != 1)
+            return;
+        SwitchingTouch = true;
+        Swap_A = m_Touch;
+        Swap_B = this;
+        m_Touch = null;
+        m_MatchMgr.Switching(Swap_A, Swap_B);
+    }
+
     public virtual void OnMouseUp()
     {
+        m_Touch = null;
+        if (m_MatchMgr.m_MatchState == MatchState.Playing && m_MatchMgr.m_StepType == StepType.Wait)
+            m_MatchMgr.BoardTouch(m_Board);
     }
 
     protected virtual void OnDisable()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class RainbowItem : Item
+public class RainbowItem : NormalItem
 {
     public GameObject Aura_Light;
 }

@@ -1,3 +1,3 @@
-public class SpiralItem : Item
+public class SpiralItem : NormalItem
 {
 }

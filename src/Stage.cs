@@ -25,6 +25,9 @@ public class Stage
 
     public List<MissionInfo> missionInfo = new List<MissionInfo>();
 
+    // The moves the player has.
+    public int move = 20;
+
     public Stage()
     {
         for (int i = 0; i < Cells; i++)

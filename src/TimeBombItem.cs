@@ -1,4 +1,4 @@
-public class TimeBombItem : Item
+public class TimeBombItem : NormalItem
 {
     public static int m_Count;
 
