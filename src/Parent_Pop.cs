@@ -8,5 +8,10 @@ public class Parent_Pop : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public void ComeBackGame() { }
+    // Hands the touch back to the match the popup covered.
+    public void ComeBackGame()
+    {
+        if (MatchManager.Instance != null)
+            MatchManager.Instance.SetTouchState(TouchState.Switching);
+    }
 }

@@ -116,7 +116,7 @@ public class TutorialManager : MonoBehaviour
 			Actor();
 		}
 
-        if (CurrentInfo.List_Seed != null && CurrentInfo.List_Seed.Count > 0)
+        if (CurrentInfo.m_Stage == stage && CurrentInfo.List_Seed != null && CurrentInfo.List_Seed.Count > 0)
         {
             Board.isTutorialSeed = true;
             Board.List_Seed.Clear();

@@ -49,7 +49,7 @@ public class TutorialMatching : TutorialOrder
 
     public override void ResetOrder()
     {
-        for (int i = 0; i < TargetObject.Count; i++)
+        for (int i = 0; i < StartPos.Count; i++)
         {
             if (TargetObject[i].GetComponent<TutorialProduce>() == null)
             {
