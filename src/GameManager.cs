@@ -187,6 +187,7 @@ public class GameManager : MonoBehaviour
         TableLoadPlus();
         yield return null;
 
+        StageItemManager.Instance.Init();
         TableLoadPlus();
         yield return null;
 

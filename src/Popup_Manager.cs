@@ -22,12 +22,24 @@ public class Popup_Manager : MonoBehaviour
         INSTANCE = this;
     }
 
-    public void Init() { }
+    // Each visit to the map: the ad-free offer is due when a new day has come (GameManager.m_addfreedisplaychk).
+    public void Init()
+    {
+        addfree_popupchk = false;
+        add_displaychk = GameManager.Instance.m_addfreedisplaychk;
+    }
 
     public void Popup_Push()
     {
         popup_list[popup_index].SetActive(true);
+        Debug.Log("Popup " + popup_index + " " + popup_list[popup_index].name);
     }
 
-    public void AddFreePopSetting() { }
+    // The offer is shown once that day, unless the player has already bought the ad-free pack.
+    public void AddFreePopSetting()
+    {
+        GameManager.Instance.m_addfreedisplaychk = false;
+        Singleton<TimeManager>.Instance.AddFreeSetting();
+        addfree_popupchk = !GameManager.Instance.m_GameData.AdsFreeChk;
+    }
 }

@@ -273,7 +273,7 @@ public class StageItemManager : MonoBehaviour
 					{
 						TotalnowStage++;
 	                    CurrentStageSetting();
-	                    switch (GameManager.Instance.m_WorldData.m_DicMissionType[TotalnowStage.ToString()])
+	                    switch (GameManager.Instance.m_WorldData.m_DicMissionType[(TotalnowStage + 1).ToString()])
 	                    {
 	                        case MissionType.OrderN:
 	                            BGImageName = "button0";
@@ -309,6 +309,8 @@ public class StageItemManager : MonoBehaviour
                         }
                         SecurityPlayerPrefs.SetInt("CurrenPart", CurrentPart);
                         SecurityPlayerPrefs.SetInt("CurrentStage", CurrentStage);
+                        m_GameMgr.m_GameData.CurrentPart = CurrentPart;
+                        m_GameMgr.m_GameData.CurrentStage = CurrentStage;
 					}
                 }
             }
@@ -618,6 +620,8 @@ public class StageItemManager : MonoBehaviour
         {
             SecurityPlayerPrefs.SetInt("CurrenPart", CurrentPart);
             SecurityPlayerPrefs.SetInt("CurrentStage", CurrentStage);
+            m_GameMgr.m_GameData.CurrentPart = CurrentPart;
+            m_GameMgr.m_GameData.CurrentStage = CurrentStage;
         }
     }
 
@@ -727,6 +731,8 @@ public class StageItemManager : MonoBehaviour
             nextplaychk = false;
             SecurityPlayerPrefs.SetInt("CurrenPart", CurrentPart);
             SecurityPlayerPrefs.SetInt("CurrentStage", CurrentStage);   
+            m_GameMgr.m_GameData.CurrentPart = CurrentPart;
+            m_GameMgr.m_GameData.CurrentStage = CurrentStage;
             if (!playExitchk)
             {
                 NextStagePlay();

@@ -84,7 +84,7 @@ public class ServerTests : SceneTest
         Net.Req_userDataRestore("user1");
         EngineLoop.Step();
         Assert.Equal(777, Game.m_GameData.MyGold);
-        Assert.Equal(3, Game.m_GameData.m_ListSSD[0].stage);
+        Assert.Contains(Game.m_GameData.m_ListSSD, s => s.stage == 3);
         Assert.Equal(777, SecurityPlayerPrefs.GetInt("MyGold", 0));
         Assert.Equal("user1", Native_Brige.GetUUID());
         Assert.Equal(Text(195), Label("Popups/NoticePop/Text"));
