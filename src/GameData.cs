@@ -75,6 +75,8 @@ public class GameData
     {
         for (int i = 0; i < Keys.Length; i += 2)
         {
+            // GameManager writes these two keys itself and leaves the fields as loaded
+            if (Keys[i + 1] == "GamePalyFirst" || Keys[i + 1] == "beforesupersale") continue;
             object v = typeof(GameData).GetField(Keys[i]).GetValue(this);
             if (v is bool) SecurityPlayerPrefs.SetBool(Keys[i + 1], (bool)v);
             else SecurityPlayerPrefs.SetInt(Keys[i + 1], (int)v);
