@@ -64,6 +64,16 @@ public class Item : MonoBehaviour
     {
     }
 
+    // The burst the plain kinds share: the colour's burst effect and the sound (as m_BrustEffect/m_BrustSound allow), then Complete.
+    protected void BrustComplete(System.Action Complete)
+    {
+        if (m_BrustEffect)
+            EffectManager.Instance.GetDefaultEffect().DefaultBrustEffect(m_Board.transform.position, m_Color);
+        if (m_BrustSound)
+            SoundManager.Instance.PlayEffect("combo1", false);
+        Complete();
+    }
+
     public virtual void CombineBrust(ItemType combinetype, System.Action Complete)
     {
         m_Conbinetype = combinetype;

@@ -81,8 +81,12 @@ public class JellyMon : Item
         SpriteAnim.frames = List_FrameInfo[index].ToArray();
     }
 
+    // A hit feeds the jelly-mon; it stays on its board.
     public IEnumerator CoroutineBrust(System.Action Complete)
     {
+        m_Board.m_ItemBrusting = false;
+        EatCount();
+        Animation_play();
         yield return null;
     }
 
@@ -205,13 +209,14 @@ public class JellyMon : Item
                 bd.JamPanelCreate();
 
             ColorType _color = m_BrustJellyMon.GetColorRandom();
+            JellyMon _jellymon = m_BrustJellyMon;
 
             m_BrustJellyMon.m_EatCnt = 0;
             m_BrustJellyMon.SetColor(_color);
 
             AbilityManager.Instance.Ability_JellyMon(bd, 1, () =>
             {
-              m_BrustJellyMon.m_Board.ItemDestroy();
+              _jellymon.m_Board.ItemDestroy();
               m_BrustJellyMon = null;
 
               bd.GenItem(ItemType.JellyMon, _color, 0, false, false, true);

@@ -1,6 +1,3 @@
-using System.Collections;
-using UnityEngine;
-
 // A plain coloured item; the kinds with no class of their own keep these rules.
 public class NormalItem : Item
 {
@@ -8,20 +5,7 @@ public class NormalItem : Item
     {
         base.Brust(Complete);
 
-        StartCoroutine(CoroutineBrust(Complete));
-    }
-
-    public IEnumerator CoroutineBrust(System.Action Complete)
-    {
-        if (m_BrustEffect)
-            EffectManager.Instance.GetDefaultEffect().DefaultBrustEffect(m_Board.transform.position, m_Color);
-
-        if (m_BrustSound)
-            SoundManager.Instance.PlayEffect("combo1", false);
-
-        Complete();
-
-        yield return null;
+        BrustComplete(Complete);
     }
 
     public override void CombineBrust(ItemType combinetype, System.Action Complete)

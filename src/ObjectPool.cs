@@ -55,5 +55,6 @@ public class ObjectPool : MonoBehaviour
     public void Restore(GameObject obj)
     {
         obj.SetActive(false);
+        obj.transform.SetParent(transform);
     }
 }

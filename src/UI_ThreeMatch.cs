@@ -10,6 +10,10 @@ public class UI_ThreeMatch : UI_Base
     public UILabel m_ScoreLabel;
     // Shown while a full jelly-mon waits for the board to drop on.
     public GameObject m_JellyMonSelect;
+    // The covers on the Hammer, Bomb and Thunder buttons, up until a tutorial activates the item (GameData.CashItemCover).
+    public List<GameObject> m_ListCashItemCover = new List<GameObject>();
+    // The cash item the next touched board takes.
+    public eActivateItem m_ActivateItem = eActivateItem.None;
 
     void Awake()
     {
@@ -38,6 +42,9 @@ public class UI_ThreeMatch : UI_Base
                 m_ListGoalItem[i].SetInfo(missions[i], i, missions.Count);
         }
         InfoUpdate();
+        m_ActivateItem = eActivateItem.None;
+        for (int i = 0; i < m_ListCashItemCover.Count; i++)
+            m_ListCashItemCover[i].SetActive(!GameManager.Instance.m_GameData.CashItemCover[i]);
         GameObject block = GetComponentInChildren<UIBlock>(true).gameObject;
         block.SetActive(false);
         block.SetActive(true);
@@ -54,7 +61,32 @@ public class UI_ThreeMatch : UI_Base
         m_JellyMonSelect.SetActive(select);
     }
 
+    // A cash item button: picks an activated item for the next touched board, or drops it when picked again.
+    public void CashItemSelect(eActivateItem item)
+    {
+        MatchManager match = MatchManager.Instance;
+        if (!GameManager.Instance.m_GameData.CashItemCover[(int)item] || match.m_MatchState != MatchState.Playing
+            || match.m_TouchState == TouchState.JellyMonDrop)
+            return;
+        m_ActivateItem = m_ActivateItem == item ? eActivateItem.None : item;
+        match.SetTouchState(m_ActivateItem == eActivateItem.None ? TouchState.Switching : TouchState.CashItemUse);
+    }
+
+    // The touched board takes the picked item; touch goes back to switching.
+    public void CashItemUse(Board board)
+    {
+        AbilityManager ability = AbilityManager.Instance;
+        Debug.Log("CashItem " + m_ActivateItem + " on " + board.name);
+        ability.StartCoroutine(m_ActivateItem == eActivateItem.Hammer ? ability.Hammer(board, null)
+            : m_ActivateItem == eActivateItem.Bomb ? ability.CrossBomb(board, null) : ability.ColorThunder(board, null));
+        m_ActivateItem = eActivateItem.None;
+        MatchManager.Instance.SetTouchState(TouchState.Switching);
+        MatchManager.Instance.OnBrust();
+    }
+
+    // The tutorial that activates the item takes its cover off.
     public void TutorialCashItemInit(int item)
     {
+        m_ListCashItemCover[item].SetActive(false);
     }
 }
