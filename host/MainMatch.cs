@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using DigitalRuby.LightningBolt;
 
 // The Main scene's match field: MatchManager with the missions, abilities, effects and their pool; GameField, under
 // which the boards are made (named by index, items as their "Item" child); the item, panel and effect prefabs (blank
@@ -10,9 +11,9 @@ public static partial class Scenes
 {
     static readonly Dictionary<ItemType, Type> ItemClasses = new Dictionary<ItemType, Type> {
         { ItemType.Normal, typeof(NormalItem) }, { ItemType.Line_X, typeof(LineXItem) }, { ItemType.Line_Y, typeof(LineYItem) },
-        { ItemType.Line_C, typeof(LineCItem) }, { ItemType.Rainbow, typeof(RainbowItem) }, { ItemType.Spiral, typeof(SpiralItem) },
-        { ItemType.TimeBomb, typeof(TimeBombItem) }, { ItemType.Mystery, typeof(MysteryItem) }, { ItemType.JellyMon, typeof(JellyMon) },
-        { ItemType.Ghost, typeof(GhostItem) }, { ItemType.Key, typeof(KeyItem) } };
+        { ItemType.Line_C, typeof(LineCItem) }, { ItemType.Bomb, typeof(BombItem) }, { ItemType.Rainbow, typeof(RainbowItem) },
+        { ItemType.Spiral, typeof(SpiralItem) }, { ItemType.TimeBomb, typeof(TimeBombItem) }, { ItemType.Mystery, typeof(MysteryItem) },
+        { ItemType.JellyMon, typeof(JellyMon) }, { ItemType.Ghost, typeof(GhostItem) }, { ItemType.Key, typeof(KeyItem) } };
 
     static Type PanelClass(PanelType type)
     {
@@ -26,6 +27,7 @@ public static partial class Scenes
             case PanelType.IceCream_Creator: return typeof(IceCreamCreatorPanel);
             case PanelType.Bottle_Cage: return typeof(BottleCagePanel);
             case PanelType.S_Tree: return typeof(S_TreePanel);
+            case PanelType.ConveyerBelt: return typeof(ConveyerBeltPanel);
             case PanelType.Cake_A: case PanelType.Cake_B: case PanelType.Cake_C: case PanelType.Cake_D: return typeof(CakePanel);
         }
         return type.ToString().StartsWith("Creator") ? typeof(CreatorPanel) : typeof(Panel);
@@ -52,9 +54,11 @@ public static partial class Scenes
                 GameObject sprite = Sprites(Obj("Sprite", item), 0);
                 if (type == ItemType.JellyMon)
                 {
-                    sprite.AddComponent<UI2DSpriteAnimation>();
+                    sprite.AddComponent<UI2DSpriteAnimation>().loop = false;
                     Obj("TouchEffect", item, typeof(ParticleSystem));
                 }
+                if (type == ItemType.Ghost)
+                    item.AddComponent<Animation>();
                 Item it = (Item)item.AddComponent(ItemClasses[type]);
                 it.m_SpriteRender = sprite.GetComponent<SpriteRenderer>();
                 for (int i = 0; i < (type == ItemType.JellyMon ? 12 : 6); i++)
@@ -63,6 +67,14 @@ public static partial class Scenes
                     ((RainbowItem)it).Aura_Light = Sprites(Obj("Aura", item), 1);
                 if (it is TimeBombItem)
                     ((TimeBombItem)it).m_TimeBombCnt = 5;
+                if (it is GhostItem)
+                    ((GhostItem)it).m_BrustSprite = Blank("Ghost_Brust");
+                JellyMon jelly = it as JellyMon;
+                if (jelly != null)
+                    foreach (List<Sprite> frames in new[] { jelly.List_AnimSprite_1, jelly.List_AnimSprite_2, jelly.List_AnimSprite_3,
+                        jelly.List_AnimSprite_4, jelly.List_AnimSprite_5, jelly.List_AnimSprite_6 })
+                        for (int i = 0; i < 3; i++)
+                            frames.Add(Blank("JellyMon_Eat_" + i));
             }
             match.List_ItemPrefab.Add(item);
         }
@@ -73,8 +85,23 @@ public static partial class Scenes
             GameObject sprite = Sprites(Obj("Sprite", panel), 0);
             if (type == PanelType.Default_Empty)
                 Obj("Mask", panel, typeof(UIMask));
+            // a belt's end mask, arrows and particle; a creator's turning handle
+            GameObject[] parts = type == PanelType.ConveyerBelt ? new[] { Obj("Mask", panel), Sprites(Obj("Active_1_1", panel), 1),
+                Sprites(Obj("Active_1_2", panel), 1), Sprites(Obj("Active_2_1", panel), 1), Obj("Particle", panel) }
+                : PanelClass(type) == typeof(CreatorPanel) ? new[] { Sprites(Obj("Handle", panel), 1) } : null;
             Panel p = (Panel)panel.AddComponent(PanelClass(type));
             p.m_SpriteRender = sprite.GetComponent<SpriteRenderer>();
+            if (p is CreatorPanel)
+                ((CreatorPanel)p).sr_handle = parts[0].GetComponent<SpriteRenderer>();
+            if (p is ConveyerBeltPanel)
+            {
+                ConveyerBeltPanel belt = (ConveyerBeltPanel)p;
+                belt.m_Mask = parts[0];
+                belt.m_Active_1_1 = parts[1].GetComponent<SpriteRenderer>();
+                belt.m_Active_1_2 = parts[2].GetComponent<SpriteRenderer>();
+                belt.m_Active_2_1 = parts[3].GetComponent<SpriteRenderer>();
+                belt.m_Particle = parts[4];
+            }
             for (int i = 0; i < 8; i++)
                 p.List_Sprite.Add(Blank(type + "_" + i));
             match.List_PanelPrefab.Add(panel);
@@ -84,11 +111,40 @@ public static partial class Scenes
         {
             if (!f.Name.StartsWith("PF_"))
                 continue;
+            // Particles go back to the pool after a second, the line shots after two, the sign when its time is up,
+            // the change effect when its animation ends, the bolts by themselves.
             GameObject fx = EngineLoop.NewPrefab(f.Name.Substring(3));
-            fx.AddComponent(f.Name == "PF_DefaultEffect" ? typeof(ItemEffect) : f.Name == "PF_LineEffect" ? typeof(LineEffect)
-                : f.Name == "PF_SignEffect" ? typeof(SignEffect) : f.Name == "PF_RainbowEffect" ? typeof(RainbowEffect)
-                : f.Name == "PF_GhostEffect" ? typeof(GhostEffect) : typeof(ParticleManager));
-            fx.AddComponent<EffectRestore>();
+            if (f.Name == "PF_RainbowEffect" || f.Name == "PF_GhostEffect")
+            {
+                GameObject bolt = Obj("Bolt", fx, typeof(LightningBoltScript)), point = Obj("Point", fx, typeof(ParticleSystem));
+                if (f.Name == "PF_RainbowEffect")
+                {
+                    RainbowEffect re = fx.AddComponent<RainbowEffect>();
+                    re.m_LightningBolt = bolt.GetComponent<LightningBoltScript>();
+                    re.m_Point = point.GetComponent<ParticleSystem>();
+                    re.m_LineRenderer = fx.AddComponent<LineRenderer>();
+                }
+                else
+                {
+                    GhostEffect ge = fx.AddComponent<GhostEffect>();
+                    ge.m_LightningBolt = bolt.GetComponent<LightningBoltScript>();
+                    ge.m_Point = point.GetComponent<ParticleSystem>();
+                }
+            }
+            else if (f.Name == "PF_SignEffect")
+                fx.AddComponent<SignEffect>().gameObject.AddComponent<BaseRestore>();
+            else if (f.Name == "PF_ItemChangeEffect")
+            {
+                fx.AddComponent<Animator>();
+                fx.AddComponent<ParticleManager>().gameObject.AddComponent<AnimatorRestore>();
+            }
+            else
+            {
+                fx.AddComponent<ParticleSystem>();
+                fx.AddComponent(f.Name == "PF_DefaultEffect" ? typeof(ItemEffect) : f.Name == "PF_LineEffect" ? typeof(LineEffect)
+                    : typeof(ParticleManager));
+                fx.AddComponent<EffectRestore>().RestoreTime = fx.GetComponent<LineEffect>() != null ? 2f : 1f;
+            }
             f.SetValue(effects, fx);
         }
 
@@ -106,6 +162,12 @@ public static partial class Scenes
         ui.m_ScoreLabel = Add<UILabel>("Score", ui.gameObject);
         ui.m_JellyMonSelect = Obj("JellyMonSelect", ui.gameObject);
         ui.m_JellyMonSelect.SetActive(false);
+        foreach (eActivateItem cash in new[] { eActivateItem.Hammer, eActivateItem.Bomb, eActivateItem.Thunder })
+        {
+            GameObject button = Obj(cash.ToString(), ui.gameObject, typeof(UISprite));
+            button.transform.localPosition = new Vector3(-80f + 80f * (int)cash, -300f, 0f);
+            ui.m_ListCashItemCover.Add(Obj("Cover", button, typeof(UISprite)));
+        }
     }
 
     static GameObject Sprites(GameObject go, int sprites)

@@ -101,8 +101,8 @@ public class Board : MonoBehaviour
     }
 
     // A hit: a panel above the item (a block or a cage) takes it first; otherwise the item bursts (after delay),
-    // hitting the floor under it and the blocks beside it. force: even a caged item goes; combine: the item goes
-    // as part of a combination, without hitting its neighbours.
+    // hitting the floor under it (spread jam stays) and the blocks beside it. force: even a caged item goes; combine:
+    // the item goes as part of a combination, without hitting its neighbours.
     public void Brust(bool effect = true, float delay = 0f, bool combine = false, bool force = false)
     {
         if (delay > 0f)
@@ -117,7 +117,7 @@ public class Board : MonoBehaviour
         {
             for (int i = m_ListPanel.Count - 1; i >= 0; i--)
             {
-                if (m_ListPanel[i].m_Sort < PanelSort.I_Back)
+                if (m_ListPanel[i].m_Sort < PanelSort.I_Back || m_ListPanel[i].m_Sort > PanelSort.I_Front)
                     continue;
                 bool hit = false;
                 m_ListPanel[i].Brust(null, (h, p) => { hit = h; PanelHit(h, p); });
@@ -139,7 +139,7 @@ public class Board : MonoBehaviour
                             p.Brust(this, PanelHit);
         }
         foreach (Panel p in m_ListPanel.ToArray())
-            if (p.m_Sort <= PanelSort.B_Bottom)
+            if (p.m_Sort <= PanelSort.B_Bottom && !(p is JamPanel))
                 p.Brust(null, PanelHit);
         item.Brust(() => ItemBrusted(item));
     }

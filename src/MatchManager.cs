@@ -60,6 +60,7 @@ public class MatchManager : MonoBehaviour
         m_DicStep[StepType.TimeBomb] = new TimeBombStep();
         for (StepType s = StepType.IceCream; s < StepType.Mission; s++)
             m_DicStep[s] = new PassStep(s + 1);
+        m_DicStep[StepType.ConveyerBelt] = new ConveyerBeltStep();
         m_DicStep[StepType.Mission] = new MissionStep();
         m_DicStep[StepType.Clear] = new BaseStep();
         m_DicStep[StepType.Fail] = new BaseStep();
@@ -198,11 +199,13 @@ public class MatchManager : MonoBehaviour
         return m_MatchState == MatchState.Playing && m_StepType == StepType.Wait && m_TouchState == TouchState.Switching && !isSwitching && !SpecialEffect;
     }
 
-    // A touch on a board outside switching: where the selected jelly-mon drops.
+    // A touch on a board outside switching: where the selected jelly-mon drops, or where the picked cash item is used.
     public void BoardTouch(Board board)
     {
         if (m_TouchState == TouchState.JellyMonDrop)
             JellyMon.JellyMonDrop(board);
+        else if (m_TouchState == TouchState.CashItemUse)
+            UI_ThreeMatch.Instance.CashItemUse(board);
     }
 
     // Nothing bursts, falls, swaps or acts any more.
@@ -384,7 +387,7 @@ public class MatchManager : MonoBehaviour
     }
 
     // One step of falling: each empty item cell takes the item of the next item cell above it, or a new item
-    // when there is none above and its column is a spawn line. True when anything moved.
+    // when there is none above and its column is a spawn line, or from a creator met first above it. True when anything moved.
     public bool Gravity()
     {
         bool moved = false;
@@ -394,11 +397,14 @@ public class MatchManager : MonoBehaviour
             if (b.m_Item != null || !b.IsItemHold || b.m_ItemBrusting)
                 continue;
             Board up = b[SQR_DIR.TOP];
-            while (up != null && !up.IsItemHold)
+            while (up != null && !up.IsItemHold && up.GetPanel<CreatorPanel>() == null)
                 up = up[SQR_DIR.TOP];
-            if (up == null && m_Stage.defaultSpawnLine[b.X])
+            CreatorPanel creator = up == null ? null : up.GetPanel<CreatorPanel>();
+            if (creator != null || up == null && m_Stage.defaultSpawnLine[b.X])
             {
-                b.GenItem(ItemType.Normal, ColorType.Rnd, 0, false, false, true);
+                b.GenItem(creator == null ? ItemType.Normal : creator.NextItem(), ColorType.Rnd, 0, false, false, true);
+                if (creator != null)
+                    creator.AddAction();
                 b.m_Item.transform.localPosition = new Vector3(0f, MatchDefine.BoardHeight, Board.ItemZ);
                 b.SetItem(b.m_Item, FallTime);
                 moved = true;
@@ -552,10 +558,13 @@ public class MatchManager : MonoBehaviour
         game.GPGS_AchivenmentCompare(2, data.MyStar);
         game.GPGS_AchivenmentCompare(3, m_MaxCombo);
         game.GPGS_AchivenmentCompare(4, m_Score);
-        // the world map marks the stage picked on it
+        // back on the world map, which marks the stage picked on it
         StageItemManager map = StageItemManager.Instance;
         if (map != null && (map.stageclickchk || map.nextplaychk))
+        {
+            game.SetGameState(GAMESTATE.WorldMap);
             map.StageSartSetting(m_Star);
+        }
     }
 
     public void GameFail(FailType type)

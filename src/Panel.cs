@@ -42,18 +42,23 @@ public class Panel : MonoBehaviour
     }
 
     // Complete(hit, panel): hit when the panel took the blow; the board takes it away once its Defence is spent.
-    // A panel with no rule of its own takes no hit.
+    // arroundRoot: the board whose bursting item hit it from beside, or null for a hit on its own board.
     public virtual void Brust(Board arroundRoot, System.Action<bool, Panel> Complete)
     {
-        Complete(false, this);
+        Defence--;
+        SetSprite(Defence);
+        Complete(true, this);
     }
 
     public virtual void MissionApply()
     {
     }
 
+    // One sprite per defence left, the first for the last one.
     public virtual void SetSprite(int def)
     {
+        if (m_SpriteRender != null && def > 0 && def <= List_Sprite.Count)
+            m_SpriteRender.sprite = List_Sprite[def - 1];
     }
 
     public virtual void AddAction()
