@@ -12,7 +12,7 @@ public static partial class Scenes
         GameManager game = gm.AddComponent<GameManager>();
         game.isPlayFromEditor = fromEditor;
         game.WorldCamera = Add<Camera>("WorldCamera", Root("World"));
-        game.UICamera = Add<Camera>("UICamera", Root("UI Root"));
+        game.UICamera = Add<Camera>("UICamera", Root("UIRoot"));
         game.MatchCamera = Add<Camera>("MatchCamera", Root("Match"));
         game.m_WorldMap = Obj("WorldMap", game.WorldCamera.transform.parent.gameObject);
         GameObject ui = game.UICamera.gameObject;

@@ -538,6 +538,7 @@ public class MatchManager : MonoBehaviour
         game.playstatechk = false;
         game.gameresultchk = true;
         Debug.Log("GameClear stage " + m_StageNumber + " stars " + m_Star + " score " + m_Score);
+        EndTutorial();
         if (game.isPlayFromEditor)
             return;
 
@@ -575,5 +576,13 @@ public class MatchManager : MonoBehaviour
         GameManager.Instance.playstatechk = false;
         GameManager.Instance.gameresultchk = true;
         Debug.Log("GameFail stage " + m_StageNumber + " " + type);
+        EndTutorial();
+    }
+
+    // The stage's tutorial ends with the stage, so the next stage loads its own.
+    void EndTutorial()
+    {
+        if (TutorialManager.Instance.isTutorial)
+            TutorialManager.Instance.Tutorial_End();
     }
 }

@@ -4,7 +4,7 @@ using Xunit;
 
 public class DecorationTests : SceneTest
 {
-    const string Home = "UI Root/UICamera/Main/";
+    const string Home = "UIRoot/UICamera/Main/";
 
     [Theory]
     [InlineData(768, 1024, true)]
@@ -17,7 +17,7 @@ public class DecorationTests : SceneTest
         EngineLoop.SetScreen(width, height);
         try { Load("Main"); }
         finally { EngineLoop.SetScreen(720, 1280); }
-        UIRoot root = Find("UI Root").GetComponent<UIRoot>();
+        UIRoot root = Find("UIRoot").GetComponent<UIRoot>();
         Assert.Equal(fitHeight, root.fitHeight);
         Assert.Equal(!fitHeight, root.fitWidth);
         NoExceptions();
@@ -39,7 +39,7 @@ public class DecorationTests : SceneTest
         }
         Assert.Equal(4, on);
 
-        GameObject screen = Find("UI Root/UICamera/Main");
+        GameObject screen = Find("UIRoot/UICamera/Main");
         screen.SetActive(false);
         Assert.All(buttons, b => Assert.False(b.activeSelf));
         screen.SetActive(true);
@@ -80,6 +80,7 @@ public class DecorationTests : SceneTest
     [Fact]
     public void LotusSwingsAroundItsHomeAndNeverDriftsAway()
     {
+        UnityEngine.Random.InitState(7);
         Load("Main");
         GameManager.Instance.m_WorldMap.SetActive(true);
         Transform lotus = Find("World/WorldMap/Lotus").transform;
@@ -106,14 +107,14 @@ public class DecorationTests : SceneTest
         GameManager.Instance.GameStart(1);
         EngineLoop.Run(0.1f);
         MatchManager match = MatchManager.Instance;
-        UIBlock block = Find("UI Root/UICamera/ThreeMatch/UIBlock").GetComponent<UIBlock>();
+        UIBlock block = Find("UIRoot/UICamera/ThreeMatch/UIBlock").GetComponent<UIBlock>();
         Assert.True(block.gameObject.activeInHierarchy);
         match.TopEmptyCnt = topEmpty;
         match.BottomEmptyCnt = bottomEmpty;
         block.gameObject.SetActive(false);
         block.gameObject.SetActive(true);
 
-        float half = 320 * Find("UI Root").transform.localScale.y;
+        float half = 320 * Find("UIRoot").transform.localScale.y;
         Camera ui = GameManager.Instance.UICamera, cam = GameManager.Instance.MatchCamera;
         float firstRowTop = match.m_ListBoard[topEmpty * 9].transform.position.y + 0.36f;
         float lastRowBottom = match.m_ListBoard[(8 - bottomEmpty) * 9].transform.position.y - 0.36f;

@@ -5,7 +5,7 @@ using Xunit;
 
 public class MatchTests : SceneTest
 {
-    const string UI = "UI Root/UICamera/ThreeMatch/";
+    const string UI = "UIRoot/UICamera/ThreeMatch/";
 
     static MatchManager Match { get { return MatchManager.Instance; } }
 

@@ -106,7 +106,7 @@ public class PanelTests : SceneTest
         Swap(53, 44);
         Assert.True(B(42).m_IsJamBoard && B(43).m_IsJamBoard && B(44).m_IsJamBoard);
         Assert.Single(B(43).m_ListPanel.OfType<JamPanel>());
-        Assert.Equal("2%", Find("UI Root/UICamera/ThreeMatch/Goal2/Count").GetComponent<UILabel>().text);
+        Assert.Equal("2%", Find("UIRoot/UICamera/ThreeMatch/Goal2/Count").GetComponent<UILabel>().text);
         NoExceptions();
     }
 

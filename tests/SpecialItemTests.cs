@@ -6,7 +6,7 @@ using Xunit;
 
 public class SpecialItemTests : SceneTest
 {
-    const string UI = "UI Root/UICamera/ThreeMatch/";
+    const string UI = "UIRoot/UICamera/ThreeMatch/";
 
     static MatchManager Match { get { return MatchManager.Instance; } }
 

@@ -116,6 +116,17 @@ public class TutorialTests : SceneTest
     }
 
     [Fact]
+    public void StageEndEndsItsTutorialSoTheNextStageShowsItsOwn()
+    {
+        StartStage(1).OnPlayButton();
+        MatchManager.Instance.GameFail(FailType.Limit_Move);
+        TutorialManager tm = StartStage(10);
+        Assert.True(tm.RootObj.activeSelf);
+        Assert.Equal(10, tm.CurrentInfo.m_Stage);
+        NoExceptions();
+    }
+
+    [Fact]
     public void OrderKindsComeBackFromTheirSavedInfo()
     {
         TutorialPase pase = new GameObject("Pase").AddComponent<TutorialPase>();
