@@ -57,10 +57,12 @@ public static class Program
 
     static Component Comp(GameObject go, string type)
     {
-        Component c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == type);
+        Component c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == type) ?? go.GetComponents<Component>().FirstOrDefault(x => IsA(x.GetType(), type));
         if (c == null) throw new Exception(go.name + " has no " + type);
         return c;
     }
+
+    static bool IsA(Type t, string name) => t != null && (t.Name == name || IsA(t.BaseType, name));
 
     public static object Call(GameObject go, string target, string[] args)
     {
