@@ -3,27 +3,20 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class MatchTests : SceneTest
+public class MatchTests : MatchTest
 {
     const string UI = "UIRoot/UICamera/ThreeMatch/";
-
-    static MatchManager Match { get { return MatchManager.Instance; } }
-
-    static Board B(int index) { return Match.m_ListBoard[index]; }
 
     // Four colours in a pattern with no line and no swap making one; the listed cells are RED instead.
     // Refills never bring RED, so only the listed cells count for a Red goal.
     static Stage Make(string reds, int move = 20, int goal = 30)
     {
-        Stage s = new Stage { move = move };
-        int[] red = reds.Split(',').Where(r => r != "").Select(int.Parse).ToArray();
-        for (int i = 0; i < 81; i++)
-        {
-            s.panels[i].listinfo.Add(new PanelData { paneltype = PanelType.Default_Full, defence = -1 });
-            s.items[i] = ItemType.Normal;
-            s.colors[i] = red.Contains(i) ? ColorType.RED : (ColorType)(2 + (i % 9 + 2 * (i / 9)) % 4);
-            s.defaultSpawnLine[i % 9] = true;
-        }
+        Stage s = PatternStage();
+        s.move = move;
+        foreach (string r in reds.Split(',').Where(r => r != ""))
+            s.colors[int.Parse(r)] = ColorType.RED;
+        for (int i = 0; i < 9; i++)
+            s.defaultSpawnLine[i] = true;
         for (int i = 1; i < 5; i++)
             s.appearColor[i] = true;
         s.missionInfo.Add(new MissionInfo { kind = MissionKind.Red, count = goal });
@@ -32,24 +25,9 @@ public class MatchTests : SceneTest
 
     void Play(Stage stage, int number = 9)
     {
-        Load("Main");
-        EngineLoop.Run(1f);
-        if (stage != null)
-            DataManager.SaveStage(number, stage, 0);
-        Random.InitState(1);
-        GameManager.Instance.SetGameState(GAMESTATE.ThreeMatch);
-        GameManager.Instance.GameStart(number);
+        StartStage(number, stage);
         EngineLoop.Step();
         EngineLoop.Step();
-    }
-
-    static void Swap(int a, int b)
-    {
-        Item from = Find("GameField/" + a + "/Item").GetComponent<Item>();
-        from.OnMouseDown();
-        Find("GameField/" + b + "/Item").GetComponent<Item>().OnMouseEnter();
-        from.OnMouseUp();
-        EngineLoop.Run(2f);
     }
 
     static string Goal { get { return Find(UI + "Goal0/Count").GetComponent<UILabel>().text; } }
@@ -81,7 +59,7 @@ public class MatchTests : SceneTest
     {
         Play(null, 1);
         Item above = B(63).m_Item, top = B(2).m_Item;
-        Swap(65, 74);
+        Swap(65, 74, 2f);
         Assert.Equal(19, Match.m_MoveCount);
         Assert.Equal("4", Goal);
         Assert.Same(above, B(72).m_Item);
@@ -97,7 +75,7 @@ public class MatchTests : SceneTest
     {
         Play(null, 1);
         Item a = B(60).m_Item, b = B(61).m_Item;
-        Swap(60, 61);
+        Swap(60, 61, 2f);
         Assert.Same(a, B(60).m_Item);
         Assert.Same(b, B(61).m_Item);
         Assert.Same(B(60).transform, a.transform.parent);
@@ -117,7 +95,7 @@ public class MatchTests : SceneTest
     public void LinesBurstAndLeaveTheirSpecialItem(string reds, int a, int b, ItemType special, int at, int burst)
     {
         Play(Make(reds));
-        Swap(a, b);
+        Swap(a, b, 2f);
         Assert.Equal((30 - burst).ToString(), Goal);
         if (special != ItemType.None)
         {
@@ -142,7 +120,7 @@ public class MatchTests : SceneTest
         Assert.Equal(1, Match.TopEmptyCnt);
         Assert.Equal(1, Match.BottomEmptyCnt);
         Item fell = B(45).m_Item;
-        Swap(47, 56);
+        Swap(47, 56, 2f);
         Assert.Same(fell, B(54).m_Item);
         Assert.True(Match.m_ListBoard.All(b => (b.m_Item != null) == (b.Y > 0 && b.Y < 8)));
         Assert.Equal("27", Goal);
@@ -173,7 +151,7 @@ public class MatchTests : SceneTest
         Assert.Empty(Match.m_ListHint);
         EngineLoop.Run(1f);
         Assert.Equal(new[] { "65", "74" }, Match.m_ListHint.Select(b => b.name));
-        Swap(65, 74);
+        Swap(65, 74, 2f);
         Assert.Equal(19, Match.m_MoveCount);
         NoExceptions();
     }
@@ -188,7 +166,7 @@ public class MatchTests : SceneTest
         Assert.True(Match.m_IsFocus);
         Assert.NotNull(B(74).transform.Find("Focus"));
         Assert.Empty(Match.m_ListHint);
-        Swap(65, 74);
+        Swap(65, 74, 2f);
         Assert.False(Match.m_IsFocus);
         Assert.Null(B(74).transform.Find("Focus"));
         Assert.Equal("27", Goal);
@@ -207,7 +185,7 @@ public class MatchTests : SceneTest
         Play(s);
         TimeBombItem timeBomb = (TimeBombItem)B(8).m_Item;
         timeBomb.m_TimeBombCnt = bomb ? 1 : 2;
-        Swap(65, 74);
+        Swap(65, 74, 2f);
         Assert.Equal(state, Match.m_MatchState);
         Assert.Equal(fail, Match.m_FailType);
         Assert.Equal(bomb ? 0 : 1, timeBomb.m_TimeBombCnt);

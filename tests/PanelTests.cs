@@ -2,37 +2,21 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class PanelTests : SceneTest
+public class PanelTests : MatchTest
 {
-    static MatchManager Match { get { return MatchManager.Instance; } }
-
-    static Board B(int index) { return Match.m_ListBoard[index]; }
-
     static int Mission(MissionKind kind) { return MissionManager.Instance.m_ListMission.Find(m => m.kind == kind).count; }
 
     // Stages 20-22 hold the panels; a made stage is four colours with no line and no refill, one orange move (17 to 8),
     // and the listed panels.
     void Play(int number, Stage stage = null)
     {
-        Load("Main");
-        EngineLoop.Run(1f);
-        if (stage != null)
-            DataManager.SaveStage(number, stage, 0);
-        Random.InitState(1);
-        GameManager.Instance.SetGameState(GAMESTATE.ThreeMatch);
-        GameManager.Instance.GameStart(number);
+        StartStage(number, stage);
         EngineLoop.Run(0.1f);
     }
 
     static Stage Make(params (int cell, PanelType type, int def, string add)[] panels)
     {
-        Stage s = new Stage();
-        for (int i = 0; i < 81; i++)
-        {
-            s.panels[i].listinfo.Add(new PanelData { paneltype = PanelType.Default_Full, defence = -1 });
-            s.items[i] = ItemType.Normal;
-            s.colors[i] = (ColorType)(2 + (i % 9 + 2 * (i / 9)) % 4);
-        }
+        Stage s = PatternStage();
         foreach (var p in panels)
         {
             if (p.type == PanelType.Creator_Empty)
@@ -47,15 +31,6 @@ public class PanelTests : SceneTest
         return s;
     }
 
-    static void Swap(int a, int b, float run = 3f)
-    {
-        Item from = B(a).m_Item;
-        from.OnMouseDown();
-        B(b).m_Item.OnMouseEnter();
-        from.OnMouseUp();
-        EngineLoop.Run(run);
-    }
-
     static ColorType[] Colors(params int[] cells) { return cells.Select(c => B(c).m_Item.m_Color).ToArray(); }
 
     [Fact]
@@ -63,11 +38,11 @@ public class PanelTests : SceneTest
     {
         Play(20);
         Item caged = B(4).m_Item;
-        Swap(15, 6);
+        Swap(15, 6, 3f);
         Assert.Equal(1, B(4).GetPanel<IceCagePanel>().Defence);
         Assert.Same(caged, B(4).m_Item);
         Assert.False(B(4).IsSwappable);
-        Swap(21, 22);
+        Swap(21, 22, 3f);
         Assert.Null(B(4).GetPanel<IceCagePanel>());
         Assert.Same(caged, B(22).m_Item);
         Assert.Equal(0, Mission(MissionKind.IceCage));
@@ -78,9 +53,9 @@ public class PanelTests : SceneTest
     public void ACrackerBreaksOnlyForAnItemOfItsColourBesideIt()
     {
         Play(20);
-        Swap(38, 47);
+        Swap(38, 47, 3f);
         Assert.NotNull(B(55).GetPanel<CrackerPanel>());
-        Swap(74, 65);
+        Swap(74, 65, 3f);
         Assert.Null(B(55).GetPanel<CrackerPanel>());
         Assert.True(B(55).IsItemHold);
         Assert.Equal(0, Mission(MissionKind.Cracker));
@@ -92,7 +67,7 @@ public class PanelTests : SceneTest
     {
         Play(20);
         Item above = B(19).m_Item;
-        Swap(38, 47);
+        Swap(38, 47, 3f);
         Assert.Null(B(28).m_Item);
         Assert.IsType<EmptyPanel>(B(28).m_ListPanel.Single());
         Assert.Same(above, B(37).m_Item);
@@ -103,7 +78,7 @@ public class PanelTests : SceneTest
     public void ALineStartedOnJamSpreadsJamToTheBoardsItClears()
     {
         Play(20);
-        Swap(53, 44);
+        Swap(53, 44, 3f);
         Assert.True(B(42).m_IsJamBoard && B(43).m_IsJamBoard && B(44).m_IsJamBoard);
         Assert.Single(B(43).m_ListPanel.OfType<JamPanel>());
         Assert.Equal("2%", Find("UIRoot/UICamera/ThreeMatch/Goal2/Count").GetComponent<UILabel>().text);
@@ -119,7 +94,7 @@ public class PanelTests : SceneTest
         EngineLoop.Run(1f);
         Assert.NotNull(B(10).GetPanel<BottleCagePanel>());
         Assert.Same(caged, B(10).m_Item);
-        Swap(50, 41);
+        Swap(50, 41, 3f);
         Assert.Null(B(10).GetPanel<BottleCagePanel>());
         Assert.True(B(10).IsSwappable);
         Assert.Empty(Board.m_ListBottlePanel);
@@ -132,8 +107,8 @@ public class PanelTests : SceneTest
     {
         Play(21);
         Assert.Equal(1, IceCreamCreatorPanel.m_Count);
-        Swap(50, 41);
-        Swap(26, 17);
+        Swap(50, 41, 3f);
+        Swap(26, 17, 3f);
         Assert.IsType<KeyItem>(B(16).m_Item);
         Assert.Null(B(7).m_Item);
         NoExceptions();
@@ -160,11 +135,11 @@ public class PanelTests : SceneTest
     {
         Play(22);
         Assert.Equal(new[] { ColorType.ORANGE, ColorType.YELLOW, ColorType.GREEN }, Colors(75, 76, 77));
-        Swap(11, 2);
+        Swap(11, 2, 3f);
         Assert.Equal(new[] { ColorType.GREEN, ColorType.ORANGE, ColorType.YELLOW }, Colors(75, 76, 77));
-        Swap(14, 5);
+        Swap(14, 5, 3f);
         Assert.Equal(new[] { ColorType.YELLOW, ColorType.GREEN, ColorType.ORANGE }, Colors(75, 76, 77));
-        Swap(17, 8);
+        Swap(17, 8, 3f);
         Assert.Equal(new[] { ColorType.ORANGE, ColorType.YELLOW, ColorType.GREEN }, Colors(75, 76, 77));
         Assert.Equal(MatchState.GameClear, Match.m_MatchState);
         Assert.Equal(3, B(76).transform.childCount);
@@ -182,7 +157,7 @@ public class PanelTests : SceneTest
         Item mid = B(73).m_Item, fifth = B(46).m_Item;
         EngineLoop.Run(1f);
         Assert.Equal(ColorType.RED, B(72).m_Item.m_Color);
-        Swap(17, 8);
+        Swap(17, 8, 3f);
         Assert.Equal(ColorType.BLUE, B(72).m_Item.m_Color);
         Assert.Same(mid, B(74).m_Item);
         Assert.Same(fifth, B(73).m_Item);

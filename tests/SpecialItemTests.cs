@@ -4,25 +4,15 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class SpecialItemTests : SceneTest
+public class SpecialItemTests : MatchTest
 {
     const string UI = "UIRoot/UICamera/ThreeMatch/";
-
-    static MatchManager Match { get { return MatchManager.Instance; } }
-
-    static Board B(int index) { return Match.m_ListBoard[index]; }
 
     // Four colours, no line, no swap making one but the rainbow's at 74, no refill; "cell:Kind" puts a special item
     // there (in the pattern's colour; Rainbow, Ghost and Spiral colourless).
     static Stage Make(MissionKind goal, params string[] specials)
     {
-        Stage s = new Stage();
-        for (int i = 0; i < 81; i++)
-        {
-            s.panels[i].listinfo.Add(new PanelData { paneltype = PanelType.Default_Full, defence = -1 });
-            s.items[i] = ItemType.Normal;
-            s.colors[i] = (ColorType)(2 + (i % 9 + 2 * (i / 9)) % 4);
-        }
+        Stage s = PatternStage();
         foreach (string sp in specials.Prepend("74:Rainbow"))
         {
             int i = int.Parse(sp.Split(':')[0]);
@@ -38,21 +28,9 @@ public class SpecialItemTests : SceneTest
 
     void Play(Stage stage)
     {
-        Load("Main");
-        EngineLoop.Run(1f);
-        DataManager.SaveStage(9, stage, 0);
-        UnityEngine.Random.InitState(1);
-        GameManager.Instance.GameStart(9);
+        StartStage(9, stage);
         EngineLoop.Step();
         EngineLoop.Step();
-    }
-
-    static void Swap(int a, int b)
-    {
-        Item from = B(a).m_Item;
-        from.OnMouseDown();
-        B(b).m_Item.OnMouseEnter();
-        from.OnMouseUp();
     }
 
     static void Tap(int i)
