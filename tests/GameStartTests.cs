@@ -3,17 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 // The game start: loading, player data, screens, language, hot time, ads timers, leaderboards, achievements, tables.
 public class GameStartTests : SceneTest
 {
-    // No test asks the internet's time server: with no responder the local host refuses at once.
-    [ModuleInitializer]
-    internal static void LocalTimeServer() { Environment.SetEnvironmentVariable("NTP_SERVER", "127.0.0.1"); }
-
     public GameStartTests()
     {
         GPGS_Manager.Instance.Reset();

@@ -19,6 +19,8 @@ public abstract class SceneTest : IDisposable
         EngineLoop.PersistentDataPath = Path.Combine(Dir, "persistent");
         Debug.LoggedExceptions.Clear();
         EngineLoop.SceneBuilder = Scenes.Build;
+        // No test asks the internet's time server: with no responder the local host refuses at once.
+        Environment.SetEnvironmentVariable("NTP_SERVER", "127.0.0.1");
     }
 
     protected void Load(string scene)
