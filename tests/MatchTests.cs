@@ -54,6 +54,17 @@ public class MatchTests : MatchTest
         NoExceptions();
     }
 
+    // Stage 2 asks for its nine reds, which no refill brings: a swap down each step of their staircase, its three moves.
+    [Fact]
+    public void StageTwoIsClearedByItsThreeMoves()
+    {
+        Play(null, 2);
+        foreach (int red in new[] { 65, 50, 35 })
+            Swap(red, red + 9, 3f);
+        Assert.Equal(MatchState.GameClear, Match.m_MatchState);
+        NoExceptions();
+    }
+
     [Fact]
     public void SwapMakingALineBurstsItAndTheColumnsFallAndRefill()
     {
