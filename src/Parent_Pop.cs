@@ -3,7 +3,7 @@ using UnityEngine;
 // base of the popups
 public class Parent_Pop : MonoBehaviour
 {
-    public void MoveToBottom()
+    public virtual void MoveToBottom()
     {
         gameObject.SetActive(false);
     }

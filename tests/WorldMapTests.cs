@@ -172,6 +172,23 @@ public class WorldMapTests : SceneTest
         NoExceptions();
     }
 
+    // Stage 5's first clear opens the rating popup; the truck waits until the popup is closed.
+    [Fact]
+    public void ClosingTheRatingPopupLetsTheTruckDriveOnToTheNextStage()
+    {
+        Enter(1, 1);
+        PlayAndClear(Items[4]);
+        EngineLoop.Run(4f);
+        GameObject pop = Popup_Manager.INSTANCE.popup_list[(int)Popup_Manager.Popup_Index.RATECHACHA];
+        Assert.True(pop.activeSelf && Game.m_ratepopchk);
+        Assert.Equal(5, MatchManager.Instance.m_StageNumber);
+        pop.GetComponent<Parent_Pop>().MoveToBottom();
+        EngineLoop.Run(4f);
+        Assert.False(pop.activeSelf || Game.m_ratepopchk);
+        Assert.Equal(6, MatchManager.Instance.m_StageNumber);
+        NoExceptions();
+    }
+
     [Fact]
     public void ANewRunStartsAtTheReachedStage()
     {
