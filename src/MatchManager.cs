@@ -579,10 +579,10 @@ public class MatchManager : MonoBehaviour
         EndTutorial();
     }
 
-    // The stage's tutorial ends with the stage, so the next stage loads its own.
+    // The stage's tutorial ends with the stage, however it ended (a skip has already cleared isTutorial), so its pages
+    // go and the next stage loads its own.
     void EndTutorial()
     {
-        if (TutorialManager.Instance.isTutorial)
-            TutorialManager.Instance.Tutorial_End();
+        TutorialManager.Instance.Tutorial_End();
     }
 }

@@ -118,11 +118,14 @@ public class TutorialTests : SceneTest
     [Fact]
     public void StageEndEndsItsTutorialSoTheNextStageShowsItsOwn()
     {
-        StartStage(1).OnPlayButton();
+        TutorialManager tm = StartStage(1);
+        tm.OnClick_Skip();
+        tm.OnPlayButton();
         MatchManager.Instance.GameFail(FailType.Limit_Move);
-        TutorialManager tm = StartStage(10);
+        StartStage(10);
         Assert.True(tm.RootObj.activeSelf);
         Assert.Equal(10, tm.CurrentInfo.m_Stage);
+        Assert.Equal(DataManager.LoadTutorial(10).PaseInfos.Count, tm.RootObj.transform.childCount);
         NoExceptions();
     }
 
