@@ -14,6 +14,7 @@ public class NetWorkManager : MonoBehaviour {
 	public string developer_PayLoad;
 	private int _requestId = -1;
 	private string _uuid;
+	private int _pendingAcks;	// requests waiting for Ack_Result, which stays subscribed once while any is
 	public enum Req_Type
 	{
 		getGooglePlayLoad,
@@ -35,7 +36,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void requestGetMailList()
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse += Ack_Result;
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 
 		MailList mlist = new MailList ();
 		mlist.userId = Native_Brige.GetUUID ();
@@ -50,7 +51,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void requestDeleteMail(string delmailid)                     // 이전 메일 삭제 
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse += Ack_Result;
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 
 
 		Del_Mail dmail = new Del_Mail ();
@@ -62,7 +63,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void requestSendMail()
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse += Ack_Result;
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 
 		Send_MailList sMList = new Send_MailList ();
 		sMList.senderName = "user2";
@@ -144,6 +145,8 @@ public class NetWorkManager : MonoBehaviour {
 			SecurityPlayerPrefs.SetInt("HotTimeHour1" , 0);
 			SecurityPlayerPrefs.SetInt("HotTimeHour2" , 0);
 			SecurityPlayerPrefs.SetInt("HotTimeHour3" , 0);
+			GameManager.Instance.m_GameData.HotTimeDay = day;
+			GameManager.Instance.m_GameData.HotTimeHour1 = GameManager.Instance.m_GameData.HotTimeHour2 = GameManager.Instance.m_GameData.HotTimeHour3 = false;
 
 			if(3 <= hour && hour < 5)
 			{
@@ -183,7 +186,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_getGooglePayLoad(int itemId ,int price)							// developerpaybody 받기
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse += Ack_Result;
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 
 		Req_DevPayLoad payload = new Req_DevPayLoad ();
 		payload.userId = Native_Brige.GetUUID ();
@@ -198,7 +201,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_verifyGooglePayLoad(string receipt)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse += Ack_Result;
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 
 		Req_Receipte receipte = JsonFx.Json.JsonReader.Deserialize<Req_Receipte> (receipt);
 		Req_Payload payload = JsonFx.Json.JsonReader.Deserialize<Req_Payload> (receipte.Payload);
@@ -211,7 +214,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_verifyiOSPurchase(string receipt , int price)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse += Ack_Result;
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 
 		Req_Receipte receipte = JsonFx.Json.JsonReader.Deserialize<Req_Receipte> (receipt);
 		Req_verifyiOSData data = new Req_verifyiOSData ();
@@ -227,7 +230,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_confirmCoupon(string coupon)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse += Ack_Result;
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 
 		Req_Coupon cpn = new Req_Coupon ();
 		cpn.coupon = coupon;
@@ -241,7 +244,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_userDataBackup(string data)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse += Ack_Result;
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 
 		Req_DataBackup backUp = new Req_DataBackup ();
 		backUp.uid =  Native_Brige.GetUUID ();
@@ -256,7 +259,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_userDataRestore(string uuid)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse += Ack_Result;
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 
 		Req_DataRestore restore = new Req_DataRestore ();
 		restore.uid =  uuid;
@@ -272,9 +275,8 @@ public class NetWorkManager : MonoBehaviour {
 	public void Ack_Result(int id , string resJson)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		mRest.OnDaeriResponse -= Ack_Result;
-
-		_requestId = -1;
+		if (!System.Enum.IsDefined(typeof(Req_Type), id)) return;	// the time request's answer is onResult's
+		if (--_pendingAcks == 0) mRest.OnDaeriResponse -= Ack_Result;
 
 		Req_Type type = (Req_Type)id;
 		switch (type) {

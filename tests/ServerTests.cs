@@ -39,6 +39,26 @@ public class ServerTests : SceneTest
     }
 
     [Fact]
+    public void RequestsPendingTogetherAreEachAnsweredOnce()
+    {
+        int gold = Game.m_GameData.MyGold;
+        Popup_Manager.INSTANCE.popup_list[1].SetActive(true);
+        SelreDexRest.Instance.Time = new DateTime(2024, 5, 1, 11, 30, 0);
+        Game.m_GameData.HotTimeDay = 1;
+        Game.m_GameData.HotTimeHour2 = false;
+        Net.requestSendMail();
+        EngineLoop.Step();
+        Net.requestGetMailList();
+        Net.Req_confirmCoupon("WELCOME500");
+        Net.requestGetCurrentTime();
+        EngineLoop.Run(0.1f);
+        Assert.Equal(gold + 100000, Game.m_GameData.MyGold);
+        Assert.Equal(500, Game.m_coupongold);
+        Assert.True(Game.dailyrewardchk);
+        NoExceptions();
+    }
+
+    [Fact]
     public void GoodCouponGivesItsGoldOnceAndClosesTheOptionPopup()
     {
         GameObject option = Popup_Manager.INSTANCE.popup_list[1];
@@ -103,25 +123,27 @@ public class ServerTests : SceneTest
         NoExceptions();
     }
 
-    // Same day as HotTimeDay: windows 2-5, 10-13, 19-22; a new day: 3-5, 12-14, 20-22.
+    // Same day as HotTimeDay: windows 2-5, 10-13, 19-22; a new day: 3-5, 12-14, 20-22, whatever was claimed the day
+    // before; once the new day is kept, the same day's windows follow.
     [Theory]
-    [InlineData(1, 11, true)]
-    [InlineData(2, 11, false)]
-    [InlineData(2, 13, true)]
-    [InlineData(1, 13, false)]
-    [InlineData(1, 2, true)]
-    [InlineData(2, 2, false)]
-    public void ServerTimeGrantsTheHotTimeRewardOncePerWindow(int hotTimeDay, int hour, bool granted)
+    [InlineData(1, 11, true, false)]
+    [InlineData(2, 11, false, true)]
+    [InlineData(2, 13, true, false)]
+    [InlineData(1, 13, false, false)]
+    [InlineData(1, 2, true, false)]
+    [InlineData(2, 2, false, true)]
+    public void ServerTimeGrantsTheHotTimeRewardOncePerWindow(int hotTimeDay, int hour, bool granted, bool grantedAgain)
     {
         SelreDexRest.Instance.Time = new DateTime(2024, 5, 1, hour, 30, 0);
         Game.m_GameData.HotTimeDay = hotTimeDay;
-        Game.m_GameData.HotTimeHour1 = Game.m_GameData.HotTimeHour2 = Game.m_GameData.HotTimeHour3 = false;
+        Game.m_GameData.HotTimeHour1 = Game.m_GameData.HotTimeHour2 = Game.m_GameData.HotTimeHour3 = hotTimeDay != 1;
         Net.requestGetCurrentTime();
         EngineLoop.Step();
         Assert.Equal(granted, Game.dailyrewardchk);
+        Assert.Equal(1, Game.m_GameData.HotTimeDay);
         Net.requestGetCurrentTime();
         EngineLoop.Step();
-        Assert.False(Game.dailyrewardchk);
+        Assert.Equal(grantedAgain, Game.dailyrewardchk);
         NoExceptions();
     }
 
