@@ -260,25 +260,25 @@ public class EBoard : MonoBehaviour
         {
             case PanelType.Cake_A:
                 SetPanel(pcomp);
-                EBoard A1_Eboard = EditorManager.Instance.GetEBoard(INDEX+1);
+                EBoard A1_Eboard = X == 8 ? null : EditorManager.Instance.GetEBoard(INDEX+1);
                 if (A1_Eboard != null)
                     A1_Eboard.SetPanel(CompManager.GetPanelComp(PanelType.Cake_B, pcomp.Defence));
                 A1_Eboard = EditorManager.Instance.GetEBoard(INDEX + 9);
                 if (A1_Eboard != null)
                     A1_Eboard.SetPanel(CompManager.GetPanelComp(PanelType.Cake_C, pcomp.Defence));
-                A1_Eboard = EditorManager.Instance.GetEBoard(INDEX + 10);
+                A1_Eboard = X == 8 ? null : EditorManager.Instance.GetEBoard(INDEX + 10);
                 if (A1_Eboard != null)
                     A1_Eboard.SetPanel(CompManager.GetPanelComp(PanelType.Cake_D, pcomp.Defence));
                 break;
             case PanelType.JewelTree_A:
                 SetPanel(pcomp);
-                EBoard A2_Eboard = EditorManager.Instance.GetEBoard(INDEX + 1);
+                EBoard A2_Eboard = X == 8 ? null : EditorManager.Instance.GetEBoard(INDEX + 1);
                 if (A2_Eboard != null)
                     A2_Eboard.SetPanel(CompManager.GetPanelComp(PanelType.JewelTree_B, pcomp.Defence));
                 A2_Eboard = EditorManager.Instance.GetEBoard(INDEX + 9);
                 if (A2_Eboard != null)
                     A2_Eboard.SetPanel(CompManager.GetPanelComp(PanelType.JewelTree_C, pcomp.Defence));
-                A2_Eboard = EditorManager.Instance.GetEBoard(INDEX + 10);
+                A2_Eboard = X == 8 ? null : EditorManager.Instance.GetEBoard(INDEX + 10);
                 if (A2_Eboard != null)
                     A2_Eboard.SetPanel(CompManager.GetPanelComp(PanelType.JewelTree_D, pcomp.Defence));
                 break;
@@ -315,7 +315,7 @@ public class EBoard : MonoBehaviour
                     DPanel_Img.sprite = D_Panel1;
                 else
                     DPanel_Img.sprite = D_Panel2;
-                DPanel_Img.color = pcomp.m_Image.color;
+                DPanel_Img.color = m_DpanelComp.m_Image.color;
                 DPanel_Img.enabled = true;
             }
         }
@@ -475,6 +475,7 @@ public class EBoard : MonoBehaviour
                 WPanel_Img.sprite = pcomp.m_Image.sprite;
                 WPanel_Img.color = pcomp.m_Image.color;
                 WPanel_Img.enabled = true;
+                WPanel_Text.enabled = false;
                 WPanel_Img.rectTransform.localPosition = new Vector3(40, -40, 0);
                 if (pcomp.m_PanelType == PanelType.Warp_In)
                 {
@@ -961,15 +962,19 @@ public class EBoard : MonoBehaviour
                 //드래고하면서 좌클릭이냐 우클릭이냐
                 if (EditorManager.Instance.SelectComp.m_CompType == CompType.Item)
                     SetItem((ItemComp)EditorManager.Instance.SelectComp);
-                else
+                else if (EditorManager.Instance.SelectComp.m_CompType == CompType.Panel)
                     SetPanel_Click((PanelComp)EditorManager.Instance.SelectComp);
+                else
+                    SetEtc((EtcComp)EditorManager.Instance.SelectComp);
             }
             else
             {
                 if (EditorManager.Instance.SelectComp.m_CompType == CompType.Item)
                     DeleteItem((ItemComp)EditorManager.Instance.SelectComp);
-                else
+                else if (EditorManager.Instance.SelectComp.m_CompType == CompType.Panel)
                     DeletePanel((PanelComp)EditorManager.Instance.SelectComp);
+                else
+                    DeleteEtc((EtcComp)EditorManager.Instance.SelectComp);
             }
         }
     }

@@ -76,7 +76,8 @@ public class EditorTests : SceneTest
         Select("Panels/Cake_A");
         Drag(false, 60);
         Select("Focus");
-        Drag(false, 5);
+        Drag(false, 5, 6, 7);
+        Drag(true, 7, 6);
 
         Stage s = Editor.CSD;
         Assert.Equal(new[] { 0, 10, 11, 12 }, Enumerable.Range(0, 81).Where(i => s.items[i] == ItemType.Line_X && s.colors[i] == ColorType.RED));
@@ -86,7 +87,7 @@ public class EditorTests : SceneTest
         Assert.Equal(new[] { PanelType.Cake_A, PanelType.Cake_B, PanelType.Cake_C, PanelType.Cake_D }, new[] { 60, 61, 69, 70 }.Select(i => s.panels[i].listinfo[1].paneltype));
         Assert.Equal(ItemType.None, s.items[70]);
         Assert.Equal(new List<int> { 5 }, s.focus);
-        Assert.True(Cell(5).Etc_Img.enabled);
+        Assert.True(Cell(5).Etc_Img.enabled && !Cell(6).Etc_Img.enabled);
         Assert.Equal(Count("Line_X", 4) + Count("Normal", 73) + Count("Jam", 1) + Count("Cake_A", 1) + Count("Cake_B", 1) + Count("Cake_C", 1) + Count("Cake_D", 1), Editor.TextInfo.text);
         NoExceptions();
     }
