@@ -40,13 +40,17 @@ public class Cloner
         // Handle arrays
         if(type.IsArray)
         {
-            Type elementType = Type.GetType(type.FullName.Replace("[]", string.Empty));
+            Type elementType = type.GetElementType();
             Array array = obj as Array;
-            Array copyArray = Array.CreateInstance(elementType, array.Length);
+            int[] lengths = new int[array.Rank], index = new int[array.Rank];
+            for(int r = 0; r < array.Rank; ++r) lengths[r] = array.GetLength(r);
+            Array copyArray = Array.CreateInstance(elementType, lengths);
 
             for(int i = 0; i < array.Length; ++i)
             {
-                copyArray.SetValue(Process(array.GetValue(i)), i);
+                // the i-th element in row order, the last dimension running fastest
+                for(int r = array.Rank - 1, rest = i; r >= 0; rest /= lengths[r], --r) index[r] = rest % lengths[r];
+                copyArray.SetValue(Process(array.GetValue(index)), index);
             }
 
             return Convert.ChangeType(copyArray, obj.GetType());
@@ -55,9 +59,9 @@ public class Cloner
         else if(type.IsClass)
         {
             object toRet = Activator.CreateInstance(obj.GetType());
-            FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-
-            foreach(FieldInfo field in fields)
+            // each class up the chain gives its own fields, the private ones included
+            for(Type declaring = type; declaring != null; declaring = declaring.BaseType)
+            foreach(FieldInfo field in declaring.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
             {
                 object fieldValue = field.GetValue(obj);
                 if(Equals(fieldValue, null))

@@ -92,7 +92,7 @@ public class StreamTokenizer : IEnumerable<Token>
                 current = data[index];
 
                 // Quote detected
-                if (current == '\x22' || current == '\x27')
+                if (current == '\x22')
                 {
                     // Return string preceding quote
                     if (builder.Length > 0)
@@ -127,6 +127,17 @@ public class StreamTokenizer : IEnumerable<Token>
                     // ...Add
                     builder.Append(current);
                 }
+            }
+
+            // A line break ends the value before it, as a comma does; inside quotes it stays in the value
+            if (builder.Length > 0)
+            {
+                yield return new Token(TokenType.Value, builder.ToString());
+            }
+            builder.Length = 0;
+            if (_reader.Peek() != -1)
+            {
+                yield return new Token(TokenType.Comma, "\n");
             }
 
         } // END: While

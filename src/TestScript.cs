@@ -15,6 +15,7 @@ public class TestScript
     public static void Init()
     {
         LoopCnt = 0;
+        WorkCnt = 0;
         SetColorCnt = 0;
     }
 

@@ -60,6 +60,32 @@ public class UtilityTests : SceneTest
     }
 
     [Theory]
+    [InlineData("a,b\nc,d", new[] { "a", "b", "c", "d" })]
+    [InlineData("\"x\ny\",z", new[] { "x\ny", "z" })]
+    [InlineData("it's,x", new[] { "it's", "x" })]
+    public void CsvLineBreaksEndAFieldAndApostrophesAreText(string data, string[] fields)
+    {
+        Assert.Equal(fields, new CsvParser(data));
+    }
+
+    class Secret { int hidden; public int Hidden { get { return hidden; } set { hidden = value; } } }
+    class Shapes : Secret { public Vector3[] points; public int[][] jagged; public int[,] grid; }
+
+    [Fact]
+    public void DeepCopyKeepsBaseClassPrivateFieldsAndArraysOfEveryShape()
+    {
+        Shapes shapes = new Shapes { Hidden = 7, points = new[] { new Vector3(1, 2, 3) }, jagged = new[] { new[] { 1, 2 }, new[] { 3 } }, grid = new int[,] { { 1, 2, 3 }, { 4, 5, 6 } } };
+        Shapes copy = Cloner.DeepCopy(shapes);
+        Assert.Equal(7, copy.Hidden);
+        Assert.Equal(shapes.points, copy.points);
+        Assert.Equal(shapes.grid, copy.grid);
+        Assert.Equal(6, copy.grid[1, 2]);
+        copy.jagged[0][0] = 9;
+        Assert.Equal(new[] { 1, 2 }, shapes.jagged[0]);
+        Assert.Equal(new[] { 3 }, copy.jagged[1]);
+    }
+
+    [Theory]
     [InlineData(ResponseStatus.Success, true)]
     [InlineData(ResponseStatus.SuccessWithStale, true)]
     [InlineData((ResponseStatus)0, false)]
