@@ -50,7 +50,7 @@ public static partial class Scenes
         UITextList list = Obj("Notice", home).AddComponent<UITextList>();
         (list.textLabel = Add<UILabel>("Label", list.gameObject)).text = "New stages are open on the world map!";
         list.scrollBar = Add<UIProgressBar>("ScrollBar", list.gameObject);
-        list.gameObject.AddComponent<AddUITextList>().enabled = false;  // left off in the scene: its Awake adds the text once
+        list.gameObject.AddComponent<AddUITextList>();
 
         GameObject map = game.m_WorldMap;
         Deco<UI_Lotus>(Part("Lotus", map, 120, 900, false), "delay", 0.5f, "minMoveRange", 10f, "maxMoveRange", 30f, "minTime", 1.5f, "maxTime", 2.5f);

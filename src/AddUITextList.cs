@@ -8,7 +8,6 @@ public class AddUITextList : MonoBehaviour
     {
         m_UITextList = gameObject.GetComponent<UITextList>();
         m_Text = m_UITextList.textLabel.text.ToString();
-        OnEnable();
     }
 
     void OnEnable()

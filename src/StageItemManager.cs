@@ -668,6 +668,7 @@ public class StageItemManager : MonoBehaviour
             while (tempspeedm < speedmy)
             {
                 tempspeedm += Time.deltaTime + 0.02f;
+                if (tempspeedm > speedmy) tempspeedm = speedmy;
                 lastspeed = startspeedtemp + temp * tempspeedm/ speedmy;
                 Vector3 newpos2 = motionPath[CurrentPart].PointOnNormalizedPath(lastspeed);
                 Character.transform.position = newpos2;

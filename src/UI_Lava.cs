@@ -89,8 +89,10 @@ public class UI_Lava : MonoBehaviour
             LavaBubbles[copied_index].transform.DOScale(scale * bubbleScale , runtime * 0.5f).SetEase(Ease.OutQuad);
         }).
         AppendInterval(runtime * 0.5f);
+        m_Sequences.Add(seq);
 
         seq.OnComplete(()=>{
+            m_Sequences.Remove(seq);
             seq.Kill();
             m_availableIndexs.Enqueue(copied_index);
         });

@@ -75,6 +75,7 @@ public class UI_WorldMap : UI_Base
         WorldMapUI.instance.FreeCoinSetting();
 
         carporticon.GetComponent<Animator>().SetBool("IDLE_ANI", false);
+        notice.gameObject.SetActive(false);
         if (Singleton<TimeManager>.Instance.trucksaletimechk && GameManager.Instance.m_GameData.MyFoodTruckData.m_MyFoodTruckGrade < 29)
         {
             notice.gameObject.SetActive(true);

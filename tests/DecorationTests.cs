@@ -78,6 +78,18 @@ public class DecorationTests : SceneTest
     }
 
     [Fact]
+    public void NoticeAddsItsTextOnceEachTimeItIsShown()
+    {
+        Load("Main");
+        GameObject notice = Find(Home + "Notice");
+        Assert.Single(notice.GetComponent<UITextList>().paragraphs);
+        notice.SetActive(false);
+        notice.SetActive(true);
+        Assert.Equal(2, notice.GetComponent<UITextList>().paragraphs.Count);
+        NoExceptions();
+    }
+
+    [Fact]
     public void LotusSwingsAroundItsHomeAndNeverDriftsAway()
     {
         UnityEngine.Random.InitState(7);
