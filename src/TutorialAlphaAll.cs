@@ -32,7 +32,7 @@ public class TutorialAlphaAll : TutorialOrder
 	}
 
 	/// <summary>
-	/// Every collected renderer gets alpha 1 when isEnable is set and 0 otherwise; RGB is kept.
+	/// Every collected renderer fades to alpha 1 when isEnable is set and to 0 otherwise; RGB is kept.
 	/// </summary>
 	public override IEnumerator Actor()
 	{
@@ -43,12 +43,11 @@ public class TutorialAlphaAll : TutorialOrder
 			{
 				SpriteRenderer spriteRenderer = enumerator.Current;
 				Color color = spriteRenderer.color;
-				color.a = ((!this.isEnable) ? 0f : 1f);
+				color.a = ((!this.isEnable) ? 1f : 0f);
 				spriteRenderer.color = color;
 				Color endValue = spriteRenderer.color;
 				endValue.a = ((!this.isEnable) ? 0f : 1f);
-				// endValue is read after the colour was set, so the tween target equals the colour
-				// just applied.
+				// The fade starts from the other alpha, so it runs to the one isEnable asks for.
 				spriteRenderer.DOColor(endValue, this.GetTime());
 			}
 		}

@@ -77,7 +77,7 @@ public class TutorialAnimating : TutorialOrder
 				// Speed 5 that is 25 or 50.
 				this.UI2DSpriteAnimation.framesPerSecond = (int)(1f / this.GetTime() * (float)this.UI2DSpriteAnimation.frames.Length * 2f) * this.Back;
 				this.UI2DSpriteAnimation.Play();
-				// PingPong re-applies the same rate and calls Play again at half of GetTime.
+				// PingPong plays the frames back the other way at half of GetTime.
 				this.Invoke("PingPong", this.GetTime() * 0.5f);
 			}
 			else
@@ -124,7 +124,7 @@ public class TutorialAnimating : TutorialOrder
 
 	private void PingPong()
 	{
-		this.UI2DSpriteAnimation.framesPerSecond = (int)(1f / this.GetTime() * (float)this.UI2DSpriteAnimation.frames.Length * 2f) * this.Back;
+		this.UI2DSpriteAnimation.framesPerSecond = (int)(1f / this.GetTime() * (float)this.UI2DSpriteAnimation.frames.Length * 2f) * -this.Back;
 		this.UI2DSpriteAnimation.Play();
 	}
 

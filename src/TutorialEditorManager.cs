@@ -72,7 +72,7 @@ public class TutorialEditorManager : MonoBehaviour
             {
                 item.TextTableIndex = InfoToBeCreated.m_TextTableIndex[i];
             }
-            else
+            else if (InfoToBeCreated.m_TextTableIndex.Count > 0)
             {
                 item.TextTableIndex = InfoToBeCreated.m_TextTableIndex[InfoToBeCreated.m_TextTableIndex.Count - 1];
             }

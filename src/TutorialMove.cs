@@ -42,6 +42,7 @@ public class TutorialMove : TutorialOrder
 
     public bool UseSmalling = false;
     Vector3 StartPos = Vector3.zero;
+    Vector3 StartScale = Vector3.zero;
 
     [HideInInspector]
     public int TargetID = -1;
@@ -51,6 +52,7 @@ public class TutorialMove : TutorialOrder
     void Start()
     {
         StartPos = transform.position;
+        StartScale = transform.localScale;
     }
 
     public override void Play()
@@ -75,9 +77,10 @@ public class TutorialMove : TutorialOrder
 
     public override void ResetOrder()
     {
-        if (StartPos != Vector3.zero)
+        if (StartScale != Vector3.zero)
         {
             transform.position = StartPos;
+            transform.localScale = StartScale;
             base.ResetOrder();
         }
     }

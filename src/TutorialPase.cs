@@ -159,7 +159,8 @@ public class TutorialSection
 	{
 		foreach (var item in OrderList)
 		{
-			item.ResetOrder();
+			if(item != null)
+				item.ResetOrder();
 		}
 	}
 }

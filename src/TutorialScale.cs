@@ -63,7 +63,8 @@ public class TutorialScale : TutorialOrder
                 transform.DOScaleY(EndScale, GetTime());
             }
 
-            transform.DOScale(EndScale, GetTime());
+            if (X && Y)
+                transform.DOScale(EndScale, GetTime());
         }
         StartCoroutine(base.Actor());
         yield return null;
@@ -83,6 +84,8 @@ public class TutorialScale : TutorialOrder
     }
     public override void ResetOrder()
     {
+        CancelInvoke("PingPong");
+        transform.DOKill();
         if (ResetScale != Vector3.zero)
         {
             transform.localScale = ResetScale;

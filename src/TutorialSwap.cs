@@ -10,7 +10,7 @@ using JsonFx.Json;
 
 public class TutorialSwapInfo
 {
-    public int TargetID;
+    public int TargetID = -1;
 }
 
 public class TutorialSwap : TutorialOrder
@@ -91,8 +91,8 @@ public class TutorialSwap : TutorialOrder
         {
             Debug.Log("TutorialSwap에 Swap 오브젝트가 빠져 있습니다. 확인해 주세요. : " + ID);
         }
-        
-        tmpInfo.TargetID = Target.GetComponent<TutorialItem>().ID;
+        else
+            tmpInfo.TargetID = Target.GetComponent<TutorialItem>().ID;
         tInfo.addData = JsonWriter.Serialize(tmpInfo);
         return tInfo;
     }

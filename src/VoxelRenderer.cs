@@ -78,7 +78,7 @@ public class Border : MonoBehaviour
         var meshInfo = new ListMeshInfo();
         for (int y = min_y; y <= max_y; y++)
         {
-            for (int x = min_x = 0; x <= max_x; x++)
+            for (int x = min_x; x <= max_x; x++)
             {
                 meshInfo.Add(new MeshInfo(x, y));
             }
@@ -168,6 +168,7 @@ public class Border : MonoBehaviour
                         }
                         lineMesh.CombineMeshes(combineInstance, true,false);
                         lineMesh.RecalculateBounds();
+                        foreach (var line in listLineMesh) DestroyImmediate(line);
 
                         return lineMesh;
                     }

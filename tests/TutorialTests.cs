@@ -158,6 +158,7 @@ public class TutorialTests : SceneTest
         TutorialScale s = Order<TutorialScale>(src);
         s.StartScale = 1; s.EndScale = 3; s.isPingPong = true; s.X = false;
         Order<TutorialSwap>(src).Target = target.transform;
+        Order<TutorialSwap>(src); // no target yet: saved as none
         TutorialTargetParticles t = Order<TutorialTargetParticles>(src);
         t.Type = TargetParticle.Lightning;
         t.TargetObject.Add(target.gameObject);
@@ -195,11 +196,12 @@ public class TutorialTests : SceneTest
         Play(fade, hide, produce, delete, change);
         EngineLoop.Run(0.25f);
         Assert.InRange(item.SpriteRenderer.color.a, 0.05f, 0.95f);
-        Assert.All(parent.GetComponentsInChildren<SpriteRenderer>(), r => Assert.Equal(0, r.color.a));
+        Assert.All(parent.GetComponentsInChildren<SpriteRenderer>(), r => Assert.InRange(r.color.a, 0.05f, 0.95f));
         Assert.True(produced.SpriteRenderer.enabled && !delete.GetComponent<SpriteRenderer>().enabled);
         Assert.Equal("p3", sprite.sprite.name);
         EngineLoop.Run(0.3f);
         Assert.Equal(0, item.SpriteRenderer.color.a, 3);
+        Assert.All(parent.GetComponentsInChildren<SpriteRenderer>(), r => Assert.Equal(0, r.color.a, 3));
 
         Reset(fade, produce, delete, change);
         Assert.Equal(1, item.SpriteRenderer.color.a);
@@ -222,13 +224,15 @@ public class TutorialTests : SceneTest
         TutorialMatching match = Order<TutorialMatching>(center);
         match.TargetObject.Add(m1.gameObject);
         match.TargetObject.Add(m2.gameObject);
-        TutorialScale scale = Order<TutorialScale>(grow, 0.4f), ping = Order<TutorialScale>(pulse, 0.4f);
-        scale.EndScale = 2;
+        TutorialScale scale = Order<TutorialScale>(grow, 0.4f), ping = Order<TutorialScale>(pulse, 0.4f), wide = Order<TutorialScale>(Item("Wide"), 0.4f);
+        scale.EndScale = wide.EndScale = 2;
+        wide.Y = false;
+        move.UseSmalling = true;
         ping.isPingPong = true;
         ping.Y = false;
         TutorialRotation rotation = Order<TutorialRotation>(turn, 0.4f);
         Order<TutorialBounceAll>(group, 0.4f).LoopCount = 2;
-        TutorialOrder[] orders = group.GetComponents<TutorialOrder>().Concat(new TutorialOrder[] { move, swap, match, scale, ping, rotation }).ToArray();
+        TutorialOrder[] orders = group.GetComponents<TutorialOrder>().Concat(new TutorialOrder[] { move, swap, match, scale, ping, wide, rotation }).ToArray();
         EngineLoop.Step();
         Play(orders);
         EngineLoop.Run(0.2f);
@@ -237,6 +241,7 @@ public class TutorialTests : SceneTest
         Assert.InRange(child.localScale.x, 1.65f, 1.7f);
         EngineLoop.Run(0.25f);
         Assert.Equal(new Vector3(2, 2, 2), grow.transform.localScale);
+        Assert.Equal(new Vector3(2, 1.39f, 1.39f), wide.transform.localScale);
         Assert.Equal(1.39f, pulse.transform.localScale.x, 2);
         Assert.Equal(90, turn.transform.localEulerAngles.z, 1);
         EngineLoop.Run(0.2f);
@@ -248,7 +253,7 @@ public class TutorialTests : SceneTest
 
         Reset(orders);
         Assert.Equal(new[] { 1f, 2f, 3f, 5f, 6f }, new[] { mover, a, b, m1, m2 }.Select(i => i.transform.position.x));
-        Assert.True(m2.SpriteRenderer.enabled && grow.transform.localScale == Vector3.one && child.localScale == Vector3.one);
+        Assert.True(m2.SpriteRenderer.enabled && grow.transform.localScale == Vector3.one && child.localScale == Vector3.one && mover.transform.localScale == Vector3.one);
         Assert.Equal(0, turn.transform.localEulerAngles.z, 1);
         NoExceptions();
     }
@@ -280,8 +285,12 @@ public class TutorialTests : SceneTest
         sa.frames = Enumerable.Range(0, 4).Select(i => new Sprite { name = "f" + i }).ToArray();
         TutorialAnimating animating = Order<TutorialAnimating>(anim, 1f);
         animating.isBackPlay = true;
+        TutorialItem pingAnim = Item("PingPong");
+        pingAnim.gameObject.AddComponent<UI2DSpriteAnimation>().frames = sa.frames;
+        TutorialAnimating pingPong = Order<TutorialAnimating>(pingAnim, 1f);
+        pingPong.isPingPong = true;
         EngineLoop.Step();
-        Play(wait, animating);
+        Play(wait, animating, pingPong);
         EngineLoop.Run(0.1f);
         ParticleManager particle = item.GetComponentInChildren<ParticleManager>();
         Assert.Equal(item.transform.position, particle.transform.position);
@@ -292,6 +301,7 @@ public class TutorialTests : SceneTest
         Assert.False(particle.gameObject.activeSelf);
         Assert.Equal(target.gameObject, item.GetComponentInChildren<RainbowEffect>().m_LightningBolt.EndObject);
         Assert.Equal("f0", anim.SpriteRenderer.sprite.name);
+        Assert.Equal("f0", pingAnim.SpriteRenderer.sprite.name); // forwards to the last frame, then back
         NoExceptions();
     }
 
@@ -334,6 +344,7 @@ public class TutorialTests : SceneTest
     [InlineData("2,3 2,4 2,5 3,5", 46, false)]
     [InlineData("0,0 1,0 2,0 0,1 2,1 0,2 1,2 2,2", 68, true)]
     [InlineData("0,0 1,0 2,0 0,1 1,1 2,1 0,2 1,2 2,2", 42, false)]
+    [InlineData("-2,3 -2,4 -2,5 -1,5", 46, false)]
     public void BorderOutlinesThePoints(string cells, int vertices, bool hole)
     {
         var points = cells.Split(' ').Select(c => c.Split(',')).Select(c => new Point { x = int.Parse(c[0]), y = int.Parse(c[1]) }).ToList();
