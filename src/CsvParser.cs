@@ -130,13 +130,13 @@ public class StreamTokenizer : IEnumerable<Token>
             }
 
             // A line break ends the value before it, as a comma does; inside quotes it stays in the value
-            if (builder.Length > 0)
-            {
-                yield return new Token(TokenType.Value, builder.ToString());
-            }
-            builder.Length = 0;
             if (_reader.Peek() != -1)
             {
+                if (builder.Length > 0)
+                {
+                    yield return new Token(TokenType.Value, builder.ToString());
+                }
+                builder.Length = 0;
                 yield return new Token(TokenType.Comma, "\n");
             }
 
