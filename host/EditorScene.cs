@@ -32,7 +32,7 @@ public static partial class Scenes
         foreach (string group in new[] { "DefaultDropSpawn", "FoodDropSpawn", "SpiralDropSpawn", "DonutDropSpawn", "TimeBombDropSpawn", "MysterytDropSpawn", "ChameleonDropSpawn", "KeyDropSpawn" })
         {
             GameObject g = Obj(group, groups);
-            for (int i = 0; i < 9; i++) Add<Toggle>("Toggle" + i, g);
+            for (int i = 0; i < MatchDefine.MaxX; i++) Add<Toggle>("Toggle" + i, g);
         }
         EditorManager mgr = root.AddComponent<EditorManager>();
         mgr.EBoard_Prefab = cell;

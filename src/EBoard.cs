@@ -138,7 +138,7 @@ public class EBoard : MonoBehaviour
     {
         X = x;
         Y = y;
-        INDEX = X + (Y * 9);
+        INDEX = X + (Y * MatchDefine.MaxX);
     }
 
     public void Reset()
@@ -753,10 +753,10 @@ public class EBoard : MonoBehaviour
     public ConveyerBeltDir GeDirOtherBoard(int c_index, int o_index)
     {
         ConveyerBeltDir dir = ConveyerBeltDir.Left;
-        int c_x = c_index % 9;
-        int c_y = c_index / 9;
-        int o_x = o_index % 9;
-        int o_y = o_index / 9;
+        int c_x = c_index % MatchDefine.MaxX;
+        int c_y = c_index / MatchDefine.MaxX;
+        int o_x = o_index % MatchDefine.MaxX;
+        int o_y = o_index / MatchDefine.MaxX;
 
         if ( c_x > o_x )        dir = ConveyerBeltDir.Left;
         else if( c_x < o_x )    dir = ConveyerBeltDir.Right;
@@ -860,10 +860,10 @@ public class EBoard : MonoBehaviour
 
     public bool IsArroundBoard(int c_index, int o_index)
     {
-        int c_x = c_index % 9;
-        int c_y = c_index / 9;
-        int o_x = o_index % 9;
-        int o_y = o_index / 9;
+        int c_x = c_index % MatchDefine.MaxX;
+        int c_y = c_index / MatchDefine.MaxX;
+        int o_x = o_index % MatchDefine.MaxX;
+        int o_y = o_index / MatchDefine.MaxX;
 
         int diff_x = Mathf.Abs(c_x - o_x);
         int diff_y = Mathf.Abs(c_y - o_y);
@@ -874,10 +874,10 @@ public class EBoard : MonoBehaviour
 
     public ConveyerBeltDir GetArroundDir(int c_index, int o_index)
     {
-        int c_x = c_index % 9;
-        int c_y = c_index / 9;
-        int o_x = o_index % 9;
-        int o_y = o_index / 9;
+        int c_x = c_index % MatchDefine.MaxX;
+        int c_y = c_index / MatchDefine.MaxX;
+        int o_x = o_index % MatchDefine.MaxX;
+        int o_y = o_index / MatchDefine.MaxX;
 
         int diff_x = c_x - o_x;
         int diff_y = c_y - o_y;
@@ -891,22 +891,22 @@ public class EBoard : MonoBehaviour
     {
         isDown = true;
         PointerEventData pointerData = data as PointerEventData;
-        GameObject obj = pointerData.pointerPress;
+        GameObject pressedObject = pointerData.pointerPress;
         if (pointerData.button == PointerEventData.InputButton.Left)
         {
             isLeftDown = true;
             ListEboard_Add();
-            OnLeftSingleDown(obj);
+            OnLeftSingleDown(pressedObject);
         }
         else if (pointerData.button == PointerEventData.InputButton.Right)
         {
             isLeftDown = false;
-            OnRightSingleDown(obj);
+            OnRightSingleDown(pressedObject);
 
         }
     }
 
-    public void OnLeftSingleDown(GameObject obj)
+    public void OnLeftSingleDown(GameObject pressedObject)
     {
         if (EditorManager.Instance.SelectComp != null)
         {
@@ -925,7 +925,7 @@ public class EBoard : MonoBehaviour
         }
     }
 
-    public void OnRightSingleDown(GameObject obj)
+    public void OnRightSingleDown(GameObject pressedObject)
     {
         if (EditorManager.Instance.SelectComp != null)
         {

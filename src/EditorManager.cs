@@ -75,38 +75,38 @@ public class EditorManager : MonoBehaviour
             List_Toggle_Default.Add(Tran_DefaultDropSpawn.GetChild(i).GetComponent<Toggle>());
 
         Transform Tran_FoodDropSpawn = Tran_Default.FindChild("FoodDropSpawn");
-        int count2 = Tran_FoodDropSpawn.childCount;
-        for (int i = 0; i < count2; i++)
+        int foodCount = Tran_FoodDropSpawn.childCount;
+        for (int i = 0; i < foodCount; i++)
             List_Toggle_Food.Add(Tran_FoodDropSpawn.GetChild(i).GetComponent<Toggle>());
 
         Transform Tran_SpiralDropSpawn = Tran_Default.FindChild("SpiralDropSpawn");
-        int count3 = Tran_SpiralDropSpawn.childCount;
-        for (int i = 0; i < count3; i++)
+        int spiralCount = Tran_SpiralDropSpawn.childCount;
+        for (int i = 0; i < spiralCount; i++)
             List_Toggle_Spiral.Add(Tran_SpiralDropSpawn.GetChild(i).GetComponent<Toggle>());
 
         Transform Tran_DountDropSpawn = Tran_Default.FindChild("DonutDropSpawn");
-        int count4 = Tran_DountDropSpawn.childCount;
-        for (int i = 0; i < count4; i++)
+        int donutCount = Tran_DountDropSpawn.childCount;
+        for (int i = 0; i < donutCount; i++)
             List_Toggle_Donut.Add(Tran_DountDropSpawn.GetChild(i).GetComponent<Toggle>());
 
         Transform Tran_TimeBombDroppawn = Tran_Default.FindChild("TimeBombDropSpawn");
-        int count5 = Tran_TimeBombDroppawn.childCount;
-        for (int i = 0; i < count5; i++)
+        int timeBombCount = Tran_TimeBombDroppawn.childCount;
+        for (int i = 0; i < timeBombCount; i++)
             List_Toggle_TimeBomb.Add(Tran_TimeBombDroppawn.GetChild(i).GetComponent<Toggle>());
 
         Transform Tran_MysteryDropdpawn = Tran_Default.FindChild("MysterytDropSpawn");
-        int count6 = Tran_MysteryDropdpawn.childCount;
-        for (int i = 0; i < count6; i++)
+        int mysteryCount = Tran_MysteryDropdpawn.childCount;
+        for (int i = 0; i < mysteryCount; i++)
             List_Toggle_Mystery.Add(Tran_MysteryDropdpawn.GetChild(i).GetComponent<Toggle>());
 
         Transform Tran_ChameleonDropSpawn = Tran_Default.FindChild("ChameleonDropSpawn");
-        int count7 = Tran_ChameleonDropSpawn.childCount;
-        for (int i = 0; i < count7; i++)
+        int chameleonCount = Tran_ChameleonDropSpawn.childCount;
+        for (int i = 0; i < chameleonCount; i++)
             List_Toggle_Chameleon.Add(Tran_ChameleonDropSpawn.GetChild(i).GetComponent<Toggle>());
 
         Transform Tran_KeyDropSpawn = Tran_Default.FindChild("KeyDropSpawn");
-        int count8 = Tran_KeyDropSpawn.childCount;
-        for (int i = 0; i < count8; i++)
+        int keyCount = Tran_KeyDropSpawn.childCount;
+        for (int i = 0; i < keyCount; i++)
             List_Toggle_Key.Add(Tran_KeyDropSpawn.GetChild(i).GetComponent<Toggle>());
 
     }
@@ -149,9 +149,9 @@ public class EditorManager : MonoBehaviour
         m_ListEBoard.Clear();
 
         // 9 x 9
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < MatchDefine.MaxY; i++)
         {
-            for (int j = 0; j < 9; j++)
+            for (int j = 0; j < MatchDefine.MaxX; j++)
             {
                 GameObject go = Instantiate<GameObject>(EBoard_Prefab);
                 // Position and scale are set after parenting so they are relative to EditorField.
@@ -175,7 +175,7 @@ public class EditorManager : MonoBehaviour
     /// </summary>
     public EBoard GetEBoard(int index)
     {
-        if (index < 0 || index >= 81)
+        if (index < 0 || index >= MatchDefine.MaxX * MatchDefine.MaxY)
             return null;
 
         return m_ListEBoard[index];

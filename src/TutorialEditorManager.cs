@@ -25,17 +25,17 @@ public class TutorialEditorManager : MonoBehaviour
     {
         get
         {
-            int count = 0;
+            int maxOrder = 0;
             TutorialOrder[] items = this.GetComponentsInChildren<TutorialOrder>();
             for(int i = 0; i < items.Length; i++)
             {
-                if(count < items[i].Order)
+                if(maxOrder < items[i].Order)
                 {
-                    count = items[i].Order;
+                    maxOrder = items[i].Order;
                 }
             }
 
-            return count;
+            return maxOrder;
         }
     }
 
