@@ -786,32 +786,32 @@ public class AbilityManager : MonoBehaviour
 		ghost.Animation_play();
 
 		Board temp = null;
-		List<Board> ghostItem_Board = new List<Board>();//노말아이템들의 보드목록
+		List<Board> normalItem_Board = new List<Board>();//노말아이템들의 보드목록
 		List<Board> void_Board=new List<Board>();//폭발할 보드목록
 		for (int i = 0; i < MatchManager.Instance.m_ListBoard.Count; ++i)
 		{
 			temp = MatchManager.Instance.m_ListBoard[i];
 			if (temp.m_Item is NormalItem)
 			{
-				ghostItem_Board.Add(temp);
+				normalItem_Board.Add(temp);
 			}
 		}
 
-		int num;
-		if (ghostItem_Board.Count > 3)//보드의 노말아이템이 3개 초과일땐 무작위 3개
+		int randomIndex;
+		if (normalItem_Board.Count > 3)//보드의 노말아이템이 3개 초과일땐 무작위 3개
 		{
 			while (void_Board.Count < 3)
 			{
-				num = UnityEngine.Random.Range(0, ghostItem_Board.Count);
-				if (!void_Board.Contains(ghostItem_Board[num]))
+				randomIndex = UnityEngine.Random.Range(0, normalItem_Board.Count);
+				if (!void_Board.Contains(normalItem_Board[randomIndex]))
 				{
-					void_Board.Add(ghostItem_Board[num]);
+					void_Board.Add(normalItem_Board[randomIndex]);
 				}
 			}
 		}
 		else
 		{
-			void_Board = ghostItem_Board;
+			void_Board = normalItem_Board;
 		}
 		for (int i = 0; i < void_Board.Count; ++i)
 		{

@@ -44,11 +44,11 @@ public static class CompManager
         PanelComp comp = Find<PanelComp>(c => c.m_PanelType == type && (def == null || c.Defence == def) && c.Value == val);
         if (comp != null)
             return comp;
-        PanelComp temp = Find<PanelComp>(c => c.m_PanelType == type);
-        comp = Make(temp, type.ToString());
+        PanelComp template = Find<PanelComp>(c => c.m_PanelType == type);
+        comp = Make(template, type.ToString());
         comp.m_CompType = CompType.Panel;
         comp.m_PanelType = type;
-        comp.Defence = def ?? (temp != null ? temp.Defence : 0);
+        comp.Defence = def ?? (template != null ? template.Defence : 0);
         comp.Value = val;
         return comp;
     }

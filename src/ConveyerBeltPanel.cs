@@ -43,9 +43,9 @@ public class ConveyerBeltPanel : Panel
 
 		m_ConveyerBeltInfo = JsonReader.Deserialize<ConveyerBeltInfo>( addInfo );
 
-		int tmp = Mathf.Abs( (int)m_ConveyerBeltInfo.Dir_In - (int)m_ConveyerBeltInfo.Dir_Out );
+		int dirDiff = Mathf.Abs( (int)m_ConveyerBeltInfo.Dir_In - (int)m_ConveyerBeltInfo.Dir_Out );
 
-		if( tmp == 2)
+		if( dirDiff == 2)
 		{		
 			isStraight = true;
 			m_SpriteRender.sprite = List_Sprite[0];
@@ -75,19 +75,19 @@ public class ConveyerBeltPanel : Panel
 
 			if( dir == ConveyerBeltDir.Left )
 			{
-				m_Mask.transform.position = m_Board.GetBoardPos() + offset + new Vector3( -0.72f, 0f, 0.1f );
+				m_Mask.transform.position = m_Board.GetBoardPos() + offset + new Vector3( -MatchDefine.BoardWidth, 0f, 0.1f );
 			}
 			else if( dir == ConveyerBeltDir.Top )
 			{
-				m_Mask.transform.position = m_Board.GetBoardPos() + offset + new Vector3( 0f, 0.72f, 0.1f );
+				m_Mask.transform.position = m_Board.GetBoardPos() + offset + new Vector3( 0f, MatchDefine.BoardHeight, 0.1f );
 			}
 			else if( dir == ConveyerBeltDir.Right )
 			{
-				m_Mask.transform.position = m_Board.GetBoardPos() + offset + new Vector3( 0.72f, 0f, 0.15f );
+				m_Mask.transform.position = m_Board.GetBoardPos() + offset + new Vector3( MatchDefine.BoardWidth, 0f, 0.15f );
 			}
 			else if( dir == ConveyerBeltDir.Bottom )
 			{
-				m_Mask.transform.position = m_Board.GetBoardPos() + offset + new Vector3( 0f, -0.72f, 0.15f );
+				m_Mask.transform.position = m_Board.GetBoardPos() + offset + new Vector3( 0f, -MatchDefine.BoardHeight, 0.15f );
 			}
 		}
 		else
@@ -184,19 +184,19 @@ public class ConveyerBeltPanel : Panel
 		{
 		case ConveyerBeltDir.Left:
 			end_z = 0.06f;
-			m_Board.m_Item.transform.position = m_Board.GetBoardPos() + new Vector3( -0.72f, 0f, end_z );
+			m_Board.m_Item.transform.position = m_Board.GetBoardPos() + new Vector3( -MatchDefine.BoardWidth, 0f, end_z );
 			break;
 		case ConveyerBeltDir.Top:
 			end_z = 0.06f;
-			m_Board.m_Item.transform.position = m_Board.GetBoardPos() + new Vector3( 0f, 0.72f,end_z );
+			m_Board.m_Item.transform.position = m_Board.GetBoardPos() + new Vector3( 0f, MatchDefine.BoardHeight,end_z );
 			break;
 		case ConveyerBeltDir.Right:
 			end_z = 0.11f;
-			m_Board.m_Item.transform.position = m_Board.GetBoardPos() + new Vector3( 0.72f, 0f, end_z );
+			m_Board.m_Item.transform.position = m_Board.GetBoardPos() + new Vector3( MatchDefine.BoardWidth, 0f, end_z );
 			break;
 		case ConveyerBeltDir.Bottom:
 			end_z = 0.11f;
-			m_Board.m_Item.transform.position = m_Board.GetBoardPos() + new Vector3( 0f, -0.72f, end_z );
+			m_Board.m_Item.transform.position = m_Board.GetBoardPos() + new Vector3( 0f, -MatchDefine.BoardHeight, end_z );
 			break;
 		}
 
@@ -317,16 +317,16 @@ public class ConveyerBeltPanel : Panel
 			switch( m_ConveyerBeltInfo.Dir_Out )
 			{
 			case ConveyerBeltDir.Left:
-				dst = m_Board.GetBoardPos() + new Vector3( -0.72f, 0f, end_z );
+				dst = m_Board.GetBoardPos() + new Vector3( -MatchDefine.BoardWidth, 0f, end_z );
 				break;
 			case ConveyerBeltDir.Top:
-				dst = m_Board.GetBoardPos() + new Vector3( 0f, 0.72f, end_z );
+				dst = m_Board.GetBoardPos() + new Vector3( 0f, MatchDefine.BoardHeight, end_z );
 				break;
 			case ConveyerBeltDir.Right:
-				dst = m_Board.GetBoardPos() + new Vector3( 0.72f, 0f, end_z );
+				dst = m_Board.GetBoardPos() + new Vector3( MatchDefine.BoardWidth, 0f, end_z );
 				break;
 			case ConveyerBeltDir.Bottom:
-				dst = m_Board.GetBoardPos() + new Vector3( 0f, -0.72f, end_z );
+				dst = m_Board.GetBoardPos() + new Vector3( 0f, -MatchDefine.BoardHeight, end_z );
 				break;
 			}
 			

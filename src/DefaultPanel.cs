@@ -22,7 +22,7 @@ public class DefaultPanel : Panel
 			return;
 		}
 
-		if( ( m_Board.Y * 9 + m_Board.X ) % 2 == 0 )
+		if( ( m_Board.Y * MatchDefine.MaxX + m_Board.X ) % 2 == 0 )
 		{
 			m_SpriteRender.sprite = List_Sprite[0];
 		}

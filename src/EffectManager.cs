@@ -49,8 +49,7 @@ public class EffectManager : MonoBehaviour
 
     public ItemEffect GetDefaultEffect()
     {
-        ItemEffect itemEffect = ObjectPool.Instance.GetObject<ItemEffect>(PF_DefaultEffect, matchMgr.GameField.transform);
-        return itemEffect;
+        return ObjectPool.Instance.GetObject<ItemEffect>(PF_DefaultEffect, matchMgr.GameField.transform);
     }
 
     public void BombEffect(Vector3 pos)
@@ -85,14 +84,12 @@ public class EffectManager : MonoBehaviour
 
     public RainbowEffect GetRainbowEffect()
     {
-        RainbowEffect effect = ObjectPool.Instance.GetObject<RainbowEffect>(PF_RainbowEffect, matchMgr.GameField.transform);
-        return effect;
+        return ObjectPool.Instance.GetObject<RainbowEffect>(PF_RainbowEffect, matchMgr.GameField.transform);
     }
 
     public GhostEffect GetGhostEffect()
     {
-        GhostEffect effect = ObjectPool.Instance.GetObject<GhostEffect>(PF_GhostEffect, matchMgr.GameField.transform);
-        return effect;
+        return ObjectPool.Instance.GetObject<GhostEffect>(PF_GhostEffect, matchMgr.GameField.transform);
     }
 
     public void CashItemEffect(Vector3 pos)
@@ -199,8 +196,7 @@ public class EffectManager : MonoBehaviour
 
     public LineEffect GetLineEffect()
     {
-        LineEffect effect = ObjectPool.Instance.GetObject<LineEffect>(PF_LineEffect, matchMgr.GameField.transform);
-        return effect;
+        return ObjectPool.Instance.GetObject<LineEffect>(PF_LineEffect, matchMgr.GameField.transform);
     }
 
     public void BigShotEffect(Vector3 pos)
