@@ -96,20 +96,20 @@ public class TutorialAlpha : TutorialOrder
 
 	private void TimeBomb(Color setcolor)
 	{
-		TextMeshPro componentInChildren = base.GetComponentInChildren<TextMeshPro>();
-		if (componentInChildren != null)
+		TextMeshPro bombText = base.GetComponentInChildren<TextMeshPro>();
+		if (bombText != null)
 		{
-			componentInChildren.color = setcolor;
+			bombText.color = setcolor;
 		}
 	}
 
 	private void TimeBomb(Color start_a, Color end_a)
 	{
-		TextMeshPro componentInChildren = base.GetComponentInChildren<TextMeshPro>();
-		if (componentInChildren != null)
+		TextMeshPro bombText = base.GetComponentInChildren<TextMeshPro>();
+		if (bombText != null)
 		{
-			componentInChildren.color = start_a;
-			componentInChildren.DOColor(end_a, this.GetTime());
+			bombText.color = start_a;
+			bombText.DOColor(end_a, this.GetTime());
 		}
 	}
 }

@@ -27,8 +27,7 @@ public class TutorialAlphaAll : TutorialOrder
 	/// </summary>
 	private void Awake()
 	{
-		SpriteRenderer[] componentsInChildren = base.GetComponentsInChildren<SpriteRenderer>();
-		this.SpriteRenderers.AddRange(componentsInChildren);
+		this.SpriteRenderers.AddRange(base.GetComponentsInChildren<SpriteRenderer>());
 	}
 
 	/// <summary>

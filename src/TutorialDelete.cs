@@ -44,8 +44,6 @@ public class TutorialDelete : TutorialOrder
 
     public override TutorialOrderInfo GetOrderInfo()
     {
-        TutorialOrderInfo tInfo = base.GetOrderInfo();
-
-        return tInfo;
+        return base.GetOrderInfo();
     }
 }

@@ -28,7 +28,6 @@ public class TutorialEmphasis : TutorialOrder
 
     public override TutorialOrderInfo GetOrderInfo()
     {
-        TutorialOrderInfo tInfo = base.GetOrderInfo();
-        return tInfo;
+        return base.GetOrderInfo();
     }
 }

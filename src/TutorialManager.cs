@@ -26,7 +26,7 @@ public class TutorialManager : MonoBehaviour
 	public int PaseIndex = 0;
 	int orderCount = 0;
 	int orderIndex = 0;
-	bool pase;
+	bool prevSectionEmpty;
 
 	public List<TutorialItem> Items = new List<TutorialItem>();
 	public List<TutorialItem> AnimationItems = new List<TutorialItem>();
@@ -79,11 +79,11 @@ public class TutorialManager : MonoBehaviour
 		else
 		{
 			orderCount++;
-			if (index == 0 || pase || CurrentInfo.Pases[PaseIndex].SectionrList[orderIndex].isReady(orderCount))
+			if (index == 0 || prevSectionEmpty || CurrentInfo.Pases[PaseIndex].SectionrList[orderIndex].isReady(orderCount))
 			{
 				if (CurrentInfo.Pases[PaseIndex].SectionrList[index].OrderList.Count == 0)
 				{
-					pase = true;
+					prevSectionEmpty = true;
 					orderCount = 0;
 					NextActor(index+1);
 					
@@ -92,7 +92,7 @@ public class TutorialManager : MonoBehaviour
 				{
 					CurrentInfo.Pases[PaseIndex].SectionrList[index].Actor();
 					orderCount = 0;
-					pase = false;
+					prevSectionEmpty = false;
 					orderIndex = index;
 				}
 			}
@@ -158,8 +158,8 @@ public class TutorialManager : MonoBehaviour
 
             for (int i = 0; i < load.PaseInfos.Count; i++)
             {
-                GameObject obj = Instantiate(PaseObj);
-                TutorialPase pase = obj.GetComponent<TutorialPase>();
+                GameObject newPaseObj = Instantiate(PaseObj);
+                TutorialPase pase = newPaseObj.GetComponent<TutorialPase>();
                 CurrentInfo.Pases.Add(pase);
 				CurrentInfo.m_TextTableIndex.Add(load.PaseInfos[i].TextTableIndex);
 
@@ -168,11 +168,11 @@ public class TutorialManager : MonoBehaviour
                 pase.Init(load.PaseInfos[i]);
                 if (i == 0)
                 {
-                    obj.SetActive(true);
+                    newPaseObj.SetActive(true);
                 }
                 else
                 {
-                    obj.SetActive(false);
+                    newPaseObj.SetActive(false);
                 }
             }
 			CurrentInfo.List_Seed = load.List_Seed;
@@ -247,8 +247,7 @@ public class TutorialManager : MonoBehaviour
 		{
 			int paseId = (int)(id * 0.001f);
 
-			TutorialItem item = CurrentInfo.Pases[paseId].FindIDToItem(id);
-			return item;
+			return CurrentInfo.Pases[paseId].FindIDToItem(id);
 		}
 
 		return null;
@@ -260,8 +259,7 @@ public class TutorialManager : MonoBehaviour
 		{
 			int paseId = (int)(id * 0.001f);
 
-			TutorialOrder order = CurrentInfo.Pases[paseId].FindIDToOrder(id);
-			return order;
+			return CurrentInfo.Pases[paseId].FindIDToOrder(id);
 		}
 
 		return null;

@@ -53,20 +53,20 @@ public class TutorialPase : MonoBehaviour
 
 		foreach (var item in info.ItemInfos)
 		{
-			GameObject obj = null;
+			GameObject prefab = null;
 			Transform trans = null;
 			switch (item.Type)
 			{
 				case TutorialItemType.Item:
-					obj = TutorialManager.Instance.Items[item.ItemIndex].gameObject;
+					prefab = TutorialManager.Instance.Items[item.ItemIndex].gameObject;
 					trans = ItemRoot.transform;
 					break;
 				case TutorialItemType.Animation:
-					obj = TutorialManager.Instance.AnimationItems[item.ItemIndex].gameObject;
+					prefab = TutorialManager.Instance.AnimationItems[item.ItemIndex].gameObject;
 					trans = ItemRoot.transform;
 					break;
 				case TutorialItemType.Panel:
-					obj = TutorialManager.Instance.Panels[item.ItemIndex].gameObject;
+					prefab = TutorialManager.Instance.Panels[item.ItemIndex].gameObject;
 					// item.ItemIndex 0은 화면 전체가 다 안나오게 하는 것.
 					if(item.ItemIndex == 0)
 					{
@@ -82,7 +82,7 @@ public class TutorialPase : MonoBehaviour
 			}
 
 
-			TutorialItem tutorialItem = Instantiate(obj).GetComponent<TutorialItem>();
+			TutorialItem tutorialItem = Instantiate(prefab).GetComponent<TutorialItem>();
 			
 			tutorialItem.transform.parent = trans;
 			tutorialItem.Init(item);

@@ -45,8 +45,6 @@ public class TutorialProduce : TutorialOrder
 
     public override TutorialOrderInfo GetOrderInfo()
     {
-        TutorialOrderInfo tInfo = base.GetOrderInfo();
-
-        return tInfo;
+        return base.GetOrderInfo();
     }
 }

@@ -63,10 +63,7 @@ public class TutorialOrder : MonoBehaviour
 
             UI2DSpriteAnimation uI2DSpriteAnimationPaticle = particle.GetComponent<UI2DSpriteAnimation>();
 
-            TutorialExpansionEffect line1;
-            
-            line1 = particle.GetComponent<TutorialExpansionEffect>();
-            m_TutorialLine = line1;
+            m_TutorialLine = particle.GetComponent<TutorialExpansionEffect>();
 
             if (paraticle != null)
             {

@@ -274,29 +274,29 @@ public class Border : MonoBehaviour
 
     static int CheckMarchingSquare(ListMeshInfo data, int x, int y, int label)
     {
-        int num = 0;
+        int mask = 0;
         if (data[x + 0, y + 0] != null)
         {
             if (data[x + 0, y + 0].Label == label)
-                num += 1;
+                mask += 1;
         }
         if (data[x + 1, y + 0] != null)
         {
             if (data[x + 1, y + 0].Label == label)
-                num += 2;
+                mask += 2;
         }
         if (data[x + 1, y + 1] != null)
         {
             if (data[x + 1, y + 1].Label == label)
-                num += 4;
+                mask += 4;
         }
         if (data[x + 0, y + 1] != null)
         {
             if (data[x + 0, y + 1].Label == label)
-                num += 8;
+                mask += 8;
         }
 
-        return num;
+        return mask;
     }
 
     static Point[] DetectingMarchingSquares(ListMeshInfo data, int label)
@@ -311,8 +311,8 @@ public class Border : MonoBehaviour
         p.y -= 1;
         int fx = p.x, fy = p.y;
         {
-            int num = CheckMarchingSquare(data, p.x, p.y, label);
-            if (num == 0 || num == 15) return null;
+            int mask = CheckMarchingSquare(data, p.x, p.y, label);
+            if (mask == 0 || mask == 15) return null;
         }
         List<Point> list = new List<Point>();
         // marching start point
@@ -325,10 +325,10 @@ public class Border : MonoBehaviour
             p = new Point() { x = p.x, y = p.y };
 
             // marching square를 구함
-            var num = CheckMarchingSquare(data, p.x, p.y, label);
+            var mask = CheckMarchingSquare(data, p.x, p.y, label);
             // dir: 0 = down / 1 = right / 2 = up / 3 = left
             int dir = -1;
-            switch (num)
+            switch (mask)
             {
                 case 8:
                 case 9:
