@@ -8,8 +8,7 @@ public static partial class Scenes
 {
     static void BuildMain(bool fromEditor)
     {
-        GameObject gm = Root("GameManager");
-        GameManager game = gm.AddComponent<GameManager>();
+        GameManager game = Root("GameManager").AddComponent<GameManager>();
         game.isPlayFromEditor = fromEditor;
         game.WorldCamera = Add<Camera>("WorldCamera", Root("World"));
         game.UICamera = Add<Camera>("UICamera", Root("UIRoot"));

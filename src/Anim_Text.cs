@@ -29,9 +29,7 @@ public class Anim_Text : MonoBehaviour
 
         m_Anim.Play() ;
 
-        AnimationClip clip = m_Anim.clip ;
-
-        Invoke( "Restore", clip.length ) ; 
+        Invoke( "Restore", m_Anim.clip.length ) ; 
     }
 
     public void Restore()

@@ -210,7 +210,7 @@ public class CsvParser : IEnumerable<string>
     /// <returns>An IEnumerator object that can be used to iterate through the collection.</returns>
     public IEnumerator<string> GetEnumerator()
     {
-        bool even = false;
+        bool inQuotes = false;
         bool closed = false;
         StringBuilder builder = new StringBuilder();
 
@@ -221,11 +221,11 @@ public class CsvParser : IEnumerable<string>
             if ((token.Type == TokenType.Quote) == true)
             {
                 // Toggle
-                even = !even;
+                inQuotes = !inQuotes;
             }
 
             // Encountered a double quote character
-            if ((even == true) && (token.Type == TokenType.Quote))
+            if ((inQuotes == true) && (token.Type == TokenType.Quote))
             {
                 // Reopened right after a closing quote: a doubled quote, add one
                 if (closed)
@@ -233,17 +233,17 @@ public class CsvParser : IEnumerable<string>
                     builder.Append(token.Value);
                 }
             }
-            closed = (even == false) && (token.Type == TokenType.Quote);
+            closed = (inQuotes == false) && (token.Type == TokenType.Quote);
 
             // Return value token / comma inside quotes
-            if (((even == true) && (token.Type == TokenType.Comma)) || (token.Type == TokenType.Value))
+            if (((inQuotes == true) && (token.Type == TokenType.Comma)) || (token.Type == TokenType.Value))
             {
                 builder.Append(token.Value);
                 continue;
             }
 
             // Comma encountered with balanced quotes
-            if ((even == false) && (token.Type == TokenType.Comma))
+            if ((inQuotes == false) && (token.Type == TokenType.Comma))
             {
                 yield return builder.ToString();
                 builder.Length = 0;

@@ -248,9 +248,7 @@ public class GameManager : MonoBehaviour
             var milliseconds = (intPart * 1000) + ((fractPart * 1000) / 0x100000000L);
 
             //**UTC** time
-            var networkDateTime = (new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).AddMilliseconds((long)milliseconds);
-
-            return networkDateTime;
+            return (new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).AddMilliseconds((long)milliseconds);
         }
         catch (Exception)
         {
@@ -402,8 +400,7 @@ public class GameManager : MonoBehaviour
             }
             else if(m_GameData.BeforeSuperSale == true)
             {
-                int random = UnityEngine.Random.Range(0, 100);
-                if(random < 50)
+                if(UnityEngine.Random.Range(0, 100) < 50)
                 {
                     Singleton<TimeManager>.Instance.SetSaleTimer(0);
                     SecurityPlayerPrefs.SetInt("beforesupersale", 1);
@@ -429,8 +426,7 @@ public class GameManager : MonoBehaviour
         if (Singleton<TimeManager>.Instance.FoodTruckSalechk() == true)
         {
             
-            int random = UnityEngine.Random.Range(0, 100);
-            if (random < 50)
+            if (UnityEngine.Random.Range(0, 100) < 50)
             {
                 Singleton<TimeManager>.Instance.SetSaleTimer(2);
             }
@@ -627,8 +623,7 @@ public class GameManager : MonoBehaviour
         switch (type)
         {
             case 0:
-                int stageindex = m_GameData.NowClearStageIndex;
-                switch (stageindex)
+                switch (m_GameData.NowClearStageIndex)
                 {
                     case 0:
                         id = "ACHIEVEMENT_FINISH_STAGE_1_ID";
@@ -670,8 +665,7 @@ public class GameManager : MonoBehaviour
                 break;
             
             case 1:
-                int truckindex = m_GameData.NowMyBestTruckIndex;
-                switch (truckindex)
+                switch (m_GameData.NowMyBestTruckIndex)
                 {
                     case 0:
                         id = "ACHIEVEMENT_TRUCK_LEVEL_1_ID";
@@ -747,8 +741,7 @@ public class GameManager : MonoBehaviour
 
 
             case 2:
-                int starindex = m_GameData.NowMyStarIndex;
-                switch (starindex)
+                switch (m_GameData.NowMyStarIndex)
                 {
                     case 0:
                         id = "ACHIEVEMENT_MEGA_STAR_1_ID";
@@ -786,8 +779,7 @@ public class GameManager : MonoBehaviour
                 break;
 
             case 3:
-                int comboindex = m_GameData.NowComboIndex;
-                switch (comboindex)
+                switch (m_GameData.NowComboIndex)
                 {
                     case 0:
                         id = "ACHIEVEMENT_COMBO_1_ID";

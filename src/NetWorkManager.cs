@@ -14,7 +14,7 @@ public class NetWorkManager : MonoBehaviour {
 	public string developer_PayLoad;
 	private int _requestId = -1;
 	private string _uuid;
-	private int _pendingAcks;	// requests waiting for Ack_Result, which stays subscribed once while any is
+	private int _pendingAcks;	// requests waiting for Ack_Result, which stays subscribed once while any is pending
 	public enum Req_Type
 	{
 		getGooglePlayLoad,
@@ -74,8 +74,7 @@ public class NetWorkManager : MonoBehaviour {
 		info.grade = 0;
 		info.value = 100000;
 
-		string jsonInfo = JsonFx.Json.JsonWriter.Serialize (info);
-		sMList.item = jsonInfo;
+		sMList.item = JsonFx.Json.JsonWriter.Serialize (info);
 		string  jsonData = JsonFx.Json.JsonWriter.Serialize (sMList);
 		mRest.post((int)Req_Type.sendMailList, FUN_sendMail, jsonData);
 	}

@@ -171,16 +171,16 @@ public class StageItem : MonoBehaviour {
         GameManager.Instance.m_isTouch = false;
         // Only stars above the previous best are animated. For example, best 1 and new 3 shows
         // star[1] and star[2] 0.3 s apart. A lower result keeps the best.
-        int _tempcnt = m_MaxStar;
+        int shownStarCnt = m_MaxStar;
         if(m_MaxStar < m_nowStar)
         {
             m_MaxStar = m_nowStar;
         }
 
-        while(_tempcnt < m_MaxStar)
+        while(shownStarCnt < m_MaxStar)
         {
-            star[_tempcnt].gameObject.SetActive(true);
-            _tempcnt++;
+            star[shownStarCnt].gameObject.SetActive(true);
+            shownStarCnt++;
             SoundManager.Instance.PlayEffect("star_c", false, 1.0f);
             yield return new WaitForSeconds(0.3f);
         }

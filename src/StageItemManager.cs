@@ -161,7 +161,7 @@ public class StageItemManager : MonoBehaviour
                 }
                 if (motionPath[j].controlPoints[i].z == 0&&i < motionPath[j].controlPoints.Length-1)
                 {
-                    StageItem StItem = (StageItem)Instantiate(StageItem);
+                    StageItem StItem = Instantiate(StageItem);
                     StItem.theme = j;                 
                     StItem.transform.parent = part[j].transform;
                     StItem.gameObject.transform.localPosition = motionPath[j].controlPoints[i] + motionPath[j].transform.localPosition;
@@ -567,8 +567,7 @@ public class StageItemManager : MonoBehaviour
     //게이트웨이 타는지 체크
     public bool GateWayChk()
     {    
-        bool chk = true;
-        return chk;
+        return true;
     }
 
     public void StageSartSetting(int cnt)
@@ -578,12 +577,12 @@ public class StageItemManager : MonoBehaviour
 
     public void GoldBoxAchive()
     {
-        StageItem Item = null;
+        StageItem goldBoxItem = null;
         foreach(StageItem item in GoldBoxStage)
         {
             if(item.StageNumber == TotalnowStage)
             {
-                Item = item;
+                goldBoxItem = item;
                 Gold = item.gold;
                 goldboxchk = true;
                 item.cgoldbox.openAniSetting();
@@ -591,7 +590,7 @@ public class StageItemManager : MonoBehaviour
         }
         if(goldboxchk)
         {
-            GoldBoxStage.Remove(Item);
+            GoldBoxStage.Remove(goldBoxItem);
         }
         else
         {
@@ -640,13 +639,13 @@ public class StageItemManager : MonoBehaviour
         if (CurrentStage < StageCount[CurrentPart] - 1)
         {
             float speed = 1 / (float)(StageCount[CurrentPart] - 1);
-            float speedmy = 1f;
-            float tempspeedm = 0;
-            float lastspeed = 0;
+            float progressMax = 1f;
+            float progress = 0;
+            float pathPos = 0;
           
-            float startspeedtemp = motionPath[CurrentPart].GetNormalizedUV(motionPath[CurrentPart].stageindex[CurrentStage]);
-            float nextspeedtemp = motionPath[CurrentPart].GetNormalizedUV(motionPath[CurrentPart].stageindex[CurrentStage + 1]);
-            float temp = nextspeedtemp - startspeedtemp;
+            float startNormPos = motionPath[CurrentPart].GetNormalizedUV(motionPath[CurrentPart].stageindex[CurrentStage]);
+            float nextNormPos = motionPath[CurrentPart].GetNormalizedUV(motionPath[CurrentPart].stageindex[CurrentStage + 1]);
+            float normPosGap = nextNormPos - startNormPos;
             Debug.Log("CurrentStage::::::::::::::::::::::" + CurrentStage);
             Character.GetComponent<CarPortTruck>().m_sprIcon.rawPivot = UIWidget.Pivot.Bottom;
             Character.GetComponent<CarPortTruck>().IdleTruck();
@@ -658,20 +657,18 @@ public class StageItemManager : MonoBehaviour
             {
                 Character.transform.rotation = Quaternion.Euler(0, 0, 0);
             }
-            Vector3 newpos = motionPath[CurrentPart].PointOnNormalizedPath(startspeedtemp);
-			Character.transform.position = newpos;
+			Character.transform.position = motionPath[CurrentPart].PointOnNormalizedPath(startNormPos);
 			#if UNITY_EDITOR
 			yield return new WaitForSeconds(0.2f);
 			#else
 			yield return new WaitForSeconds(0.2f);
 			#endif
-            while (tempspeedm < speedmy)
+            while (progress < progressMax)
             {
-                tempspeedm += Time.deltaTime + 0.02f;
-                if (tempspeedm > speedmy) tempspeedm = speedmy;
-                lastspeed = startspeedtemp + temp * tempspeedm/ speedmy;
-                Vector3 newpos2 = motionPath[CurrentPart].PointOnNormalizedPath(lastspeed);
-                Character.transform.position = newpos2;
+                progress += Time.deltaTime + 0.02f;
+                if (progress > progressMax) progress = progressMax;
+                pathPos = startNormPos + normPosGap * progress/ progressMax;
+                Character.transform.position = motionPath[CurrentPart].PointOnNormalizedPath(pathPos);
 				#if UNITY_EDITOR
 				yield return new WaitForSeconds(0.2f);
 				#else
@@ -680,38 +677,38 @@ public class StageItemManager : MonoBehaviour
             }
             CurrentStage++;
             TotalnowStage++;
-            string str = string.Empty;
+            string BGImageName = string.Empty;
             switch (GameManager.Instance.m_WorldData.m_DicMissionType[(TotalnowStage + 1).ToString()])
             {
                 case MissionType.OrderN:
-                    str = "button0";
+                    BGImageName = "button0";
                     break;
 
                 case MissionType.OrderS:
-                    str = "button1";
+                    BGImageName = "button1";
                     break;
 
                 case MissionType.Wafer:
-                    str = "button2";
+                    BGImageName = "button2";
                     break;
 
                 case MissionType.Food:
-                    str = "button3";
+                    BGImageName = "button3";
                     break;
 
                 case MissionType.Bear:
-                    str = "button4";
+                    BGImageName = "button4";
                     break;
 
                 case MissionType.IceCream:
-                    str = "button5";
+                    BGImageName = "button5";
                     break;
 
                 case MissionType.Jam:
-                    str = "button6";
+                    BGImageName = "button6";
                     break;
             }
-            TotalStage[TotalnowStage].BGSetting(str);
+            TotalStage[TotalnowStage].BGSetting(BGImageName);
 			arrivedeffect.transform.localPosition = Character.transform.localPosition + new Vector3(0,-10,0);
             Singleton<SoundManager>.Instance.PlayEffect("5m", false, 1f);
             arrivedeffect.gameObject.SetActive(true);
@@ -761,8 +758,7 @@ public class StageItemManager : MonoBehaviour
         CurrentStage = 0;
 
         float speedtemp = motionPath[CurrentPart].GetNormalizedUVTruck(motionPath[CurrentPart].stageindex[CurrentStage]);
-        Vector3 newPos = TotalStage[TotalnowStage].transform.position;
-        Character.transform.position = newPos;
+        Character.transform.position = TotalStage[TotalnowStage].transform.position;
         MyDirSetting();
     }
 

@@ -26,8 +26,7 @@ public class TestScript
         Debug.Log("블럭단위작업횟수 : " + WorkCnt);
         Debug.Log("총타입바꾼횟수 : " + SetColorCnt);
 
-        float fTime = EndTime - StartTime;
-        Debug.Log("걸린 시간 : " + fTime.ToString());
+        Debug.Log("걸린 시간 : " + (EndTime - StartTime).ToString());
         Debug.Log("1회당루프횟수 : " + (float)LoopCnt / (float)TestCnt);
     }
 }

@@ -29,8 +29,7 @@ public class UI_RandomDelay : MonoBehaviour
     public IEnumerator Reset(float delay){
         yield return new WaitForSeconds(delay);
 
-        var duration = Random.Range(MinDuration, MaxDuration);
-        MyTweener.duration = duration; 
+        MyTweener.duration = Random.Range(MinDuration, MaxDuration); 
         MyTweener.ResetToBeginning();
         MyTweener.enabled = true; 
         
