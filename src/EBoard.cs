@@ -960,21 +960,11 @@ public class EBoard : MonoBehaviour
             {
                 ListEboard_Add();
                 //드래고하면서 좌클릭이냐 우클릭이냐
-                if (EditorManager.Instance.SelectComp.m_CompType == CompType.Item)
-                    SetItem((ItemComp)EditorManager.Instance.SelectComp);
-                else if (EditorManager.Instance.SelectComp.m_CompType == CompType.Panel)
-                    SetPanel_Click((PanelComp)EditorManager.Instance.SelectComp);
-                else
-                    SetEtc((EtcComp)EditorManager.Instance.SelectComp);
+                OnLeftSingleDown(null);
             }
             else
             {
-                if (EditorManager.Instance.SelectComp.m_CompType == CompType.Item)
-                    DeleteItem((ItemComp)EditorManager.Instance.SelectComp);
-                else if (EditorManager.Instance.SelectComp.m_CompType == CompType.Panel)
-                    DeletePanel((PanelComp)EditorManager.Instance.SelectComp);
-                else
-                    DeleteEtc((EtcComp)EditorManager.Instance.SelectComp);
+                OnRightSingleDown(null);
             }
         }
     }
