@@ -14,7 +14,7 @@ public class NetWorkManager : MonoBehaviour {
 	public string developer_PayLoad;
 	private int _requestId = -1;
 	private string _uuid;
-	private int _pendingAcks;	// requests waiting for Ack_Result, which stays subscribed once while any is pending
+	private int _pendingAcks;	// requests waiting for Ack_Result
 	public enum Req_Type
 	{
 		getGooglePlayLoad,
@@ -36,7 +36,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void requestGetMailList()
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
+		AwaitAck(mRest);
 
 		MailList mlist = new MailList ();
 		mlist.userId = Native_Brige.GetUUID ();
@@ -51,7 +51,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void requestDeleteMail(string delmailid)                     // 이전 메일 삭제 
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
+		AwaitAck(mRest);
 
 
 		Del_Mail dmail = new Del_Mail ();
@@ -63,7 +63,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void requestSendMail()
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
+		AwaitAck(mRest);
 
 		Send_MailList sMList = new Send_MailList ();
 		sMList.senderName = "user2";
@@ -185,7 +185,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_getGooglePayLoad(int itemId ,int price)							// developerpaybody 받기
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
+		AwaitAck(mRest);
 
 		Req_DevPayLoad payload = new Req_DevPayLoad ();
 		payload.userId = Native_Brige.GetUUID ();
@@ -200,7 +200,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_verifyGooglePayLoad(string receipt)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
+		AwaitAck(mRest);
 
 		Req_Receipte receipte = JsonFx.Json.JsonReader.Deserialize<Req_Receipte> (receipt);
 		Req_Payload payload = JsonFx.Json.JsonReader.Deserialize<Req_Payload> (receipte.Payload);
@@ -213,7 +213,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_verifyiOSPurchase(string receipt , int price)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
+		AwaitAck(mRest);
 
 		Req_Receipte receipte = JsonFx.Json.JsonReader.Deserialize<Req_Receipte> (receipt);
 		Req_verifyiOSData data = new Req_verifyiOSData ();
@@ -229,7 +229,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_confirmCoupon(string coupon)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
+		AwaitAck(mRest);
 
 		Req_Coupon cpn = new Req_Coupon ();
 		cpn.coupon = coupon;
@@ -243,7 +243,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_userDataBackup(string data)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
+		AwaitAck(mRest);
 
 		Req_DataBackup backUp = new Req_DataBackup ();
 		backUp.uid =  Native_Brige.GetUUID ();
@@ -258,7 +258,7 @@ public class NetWorkManager : MonoBehaviour {
 	public void Req_userDataRestore(string uuid)
 	{
 		SelreDexRest mRest = SelreDexRest.Instance;
-		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
+		AwaitAck(mRest);
 
 		Req_DataRestore restore = new Req_DataRestore ();
 		restore.uid =  uuid;
@@ -269,6 +269,12 @@ public class NetWorkManager : MonoBehaviour {
 		mRest.post((int)Req_Type.userDataRestore, FUN_userDataRestore, jsonData);
 
 
+	}
+
+	// Ack_Result stays subscribed once while any request is pending
+	void AwaitAck(SelreDexRest mRest)
+	{
+		if (_pendingAcks++ == 0) mRest.OnDaeriResponse += Ack_Result;
 	}
 
 	public void Ack_Result(int id , string resJson)
